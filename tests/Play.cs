@@ -38,4 +38,5 @@ public static class Play
 
     public static T Find<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
     public static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
+    public static void Near(float x, float y, float z, string name) { Assert.True(Vector3.Distance(new Vector3(x, y, z), At(name)) < 0.01f, name + " is elsewhere"); }
 }

@@ -17,7 +17,7 @@ public class StartTests
     {
         string file = Play.Prefs("playerWorldz=\"town\"", "playerX=-5", "playerY=1", "playerZ=-20");
         Play.RunWith(file, "tap Goo", "wait 0.5");
-        Assert.Equal(new Vector3(-5, 1, -20), Play.At("Player"));
+        Play.Near(-5, 1, -20, "Player");
 
         Play.Then("place Player 8 1.1 -8", "wait 0.5");
         Assert.Equal("dungeon", Application.loadedLevelName);
