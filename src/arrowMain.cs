@@ -115,9 +115,9 @@ public class arrowMain : MonoBehaviour
                         newParticle.transform.localPosition = new Vector3(0, 0, 0);
                         if (contact.otherCollider.GetComponent(typeof(enemyMain)) != null)
                         {
-                            // Poison damage goes through gethit2, which is run as a coroutine
-                            // started on this arrow.
-                            StartCoroutine(((enemyMain)contact.otherCollider.GetComponent(typeof(enemyMain))).gethit2(damageAmount));
+                            // Poison damage goes through gethit2, run as a coroutine started on
+                            // the enemy, so its later steps outlive this arrow.
+                            ((enemyMain)contact.otherCollider.GetComponent(typeof(enemyMain))).StartCoroutine(((enemyMain)contact.otherCollider.GetComponent(typeof(enemyMain))).gethit2(damageAmount));
                         }
                         yield return new WaitForSeconds(0.2f);
                         Destroy(gameObject);
