@@ -2276,6 +2276,9 @@ public class guiMain : MonoBehaviour
 				flameUse = 1;
 				PlayerPrefs.SetFloat("flameUse", 1);
 			}
+			// The flame skill's slot is saved under "bowString", the key that checkEnabled and
+			// checkRem read.
+			which1 = "bow";
 		}
 		else if(which1 == "poison")
 		{

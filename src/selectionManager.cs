@@ -90,6 +90,13 @@ public class selectionManager : MonoBehaviour
 					gotTarget = true;
 					return;
 				}
+				else if ((((Component)(hit.transform)).gameObject.tag == "quest"))
+				{
+					selectedTarget = hit.transform;
+					player.selectedTarget = selectedTarget;
+					gotTarget = true;
+					return;
+				}
 				else if ((((Component)(hit.transform)).gameObject.tag == "Walkable"))
 				{
 					// Clicking the ground drops an npc or quest target but keeps a selected
