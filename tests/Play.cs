@@ -25,10 +25,14 @@ public static class Play
         return said;
     }
 
-    /// <summary>A new PlayerPrefs file with these lines, deleted with the test's temp folder.</summary>
+    static readonly string folder = Directory.CreateTempSubdirectory("prefs").FullName;
+
+    static Play() { System.AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(folder, true); }
+
+    /// <summary>A new PlayerPrefs file with these lines, in a folder that goes when the tests end.</summary>
     public static string Prefs(params string[] lines)
     {
-        string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        string path = Path.Combine(folder, Path.GetRandomFileName());
         File.WriteAllLines(path, lines);
         return path;
     }

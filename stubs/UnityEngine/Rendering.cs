@@ -20,7 +20,7 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isVisible { get { return enabled; } }
-        public Material[] materials { get; set; } = { new Material() };
+        public Material[] materials { get; } = { new Material() };
         public Material material { get { return materials[0]; } }
     }
 
