@@ -183,6 +183,17 @@ public class CombatTests
     }
 
     [Fact]
+    public void RapidFiresFourArrows()
+    {
+        Play.Run("tap Goo", "wait 1", "place attackType 0 1 0", "place Player -20 1 0", "wait 0.1", "click chicken");
+        Player.statusAttack = 60;
+        Player.focus = 60;
+        Player.bowAttack4 = 1;
+        Play.Then("click chicken", "wait 1");
+        Assert.Equal(4, Host.SceneObjects.Count(g => g.name == "arrowZ(Clone)"));
+    }
+
+    [Fact]
     public void LuckRaisesTheSkillThatAnActionUses()
     {
         string file = Play.Prefs("playerLuck=1000");

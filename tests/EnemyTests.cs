@@ -30,6 +30,19 @@ public class EnemyTests
     }
 
     [Fact]
+    public void AHitShowsTheDamageLabelUnlessTheResistRollWins()
+    {
+        Play.Run("tap Goo", "wait 1", "place Player 0 1 27.5", "click goblin");
+        var goblin = Play.Find<enemyMain>("goblin");
+        goblin.resist = 0;
+        Assert.Matches("label at [0-9]+,[0-9]+: \"-[0-9]+\" size 20 red", Play.Then("click goblin", "wait 0.1", "show"));
+        goblin.resist = 1000;
+        float health = goblin.statusHP;
+        Assert.Contains("> goblin resisted the attack!", Play.Then("wait 0.5", "click goblin", "wait 0.1"));
+        Assert.Equal(health, goblin.statusHP, 1);
+    }
+
+    [Fact]
     public void TheGhoulSurfacesAndTheChickenNeverAttacks()
     {
         Assert.DoesNotContain("object ghoul", Play.Run("tap Goo", "wait 1", "show"));

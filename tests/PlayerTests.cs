@@ -83,6 +83,7 @@ public class PlayerTests
         Assert.Matches("> -[0-9]+ trap damage", said);
         Assert.Contains("> You have died.", said);
         Assert.Contains("texture bloodEffect", said);
+        Assert.Matches("label at [0-9]+,[0-9]+: \"-[0-9]+\" size 25 red", said);
         Assert.Contains("texture diedButtonAd at 460,460", said);
         Assert.Contains("text goldd: 850 Gold", said);
         Assert.Equal(150, Play.Find<goldAmount>("GoldPrefab(Clone)").amountofGold);
