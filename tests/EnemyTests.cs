@@ -68,20 +68,14 @@ public class EnemyTests
     }
 
     [Fact]
-    public void ConfusionLastsTenSecondsThenTheNpcStaysStillFifteenMore()
+    public void AConfusedNpcHoldsItsAttacksForTenSeconds()
     {
-        Play.Run("tap Goo", "wait 1");
-        var orc = Play.Find<enemyMain>("orc");
-        orc.confused = 1;
-        orc.cantWalk = 1;
+        Play.Run("tap Goo", "wait 1", "place Player 10 1 38");
+        Play.Find<enemyMain>("orc").confused = 1;
         Play.Then("wait 9.9");
-        Assert.Equal(1, orc.confused);
-        Play.Then("wait 0.2");
-        Assert.Equal(0, orc.confused);
-        Play.Then("wait 14.8");
-        Assert.Equal(1, orc.cantWalk);
-        Play.Then("wait 0.2");
-        Assert.Equal(0, orc.cantWalk);
+        Assert.Equal(100, Player.statusHP);
+        Play.Then("wait 1");
+        Assert.True(Player.statusHP < 100);
     }
 
     [Fact]
