@@ -58,11 +58,6 @@ namespace UnityEngine
         public static void Tap(Vector2 screenPoint) { Input.touches.Add(new Touch(TouchPhase.Began, screenPoint)); }
         public static void Click(Vector2 screenPoint) { Input.mouseUp = true; Input.mousePos = screenPoint; }
 
-        public static void Run(float seconds)
-        {
-            for (int i = 0; i < Math.Round(seconds / Time.deltaTime) && !Quit; i++) Frame();
-        }
-
         public static void Frame()
         {
             if (Quit) return;
@@ -76,7 +71,7 @@ namespace UnityEngine
                 if (!c.done && c.steppedFrame < frame && now >= c.resumeAt - 1e-6) Step(c);
             coroutines.RemoveAll(c => c.done);
             GUI.drawn.Clear();
-            foreach (MonoBehaviour b in Behaviours()) if (b.enabled) Send(b, "OnGUI");
+            foreach (MonoBehaviour b in Behaviours()) if (b.enabled && b.started) Send(b, "OnGUI");
             foreach (Object o in pendingDestroy.ToList()) Remove(o);
             pendingDestroy.Clear();
             Input.Advance();
