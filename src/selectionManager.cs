@@ -92,6 +92,7 @@ public class selectionManager : MonoBehaviour
 				}
 				else if ((((Component)(hit.transform)).gameObject.tag == "quest"))
 				{
+					DeselectTarget();
 					selectedTarget = hit.transform;
 					player.selectedTarget = selectedTarget;
 					gotTarget = true;
