@@ -159,7 +159,7 @@ public class HudTests
         string file = Play.Prefs();
         Play.RunWith(file, "tap Goo", "wait 1.5");
         Assert.DoesNotContain(">", Play.Then("click thesecondMessage", "wait 0.5"));
-        Assert.Contains("> help me", Play.Then("click Player", "click thefirstMessage", "wait 0.5"));
+        Assert.Contains("> help me", Play.Then("click road", "click Player", "click thefirstMessage", "wait 0.5"));
         Assert.DoesNotContain("textAble4", Play.Then("show"));
         Assert.Contains("> im trapped", Play.Then("click thefirstMessage", "wait 0.5"));
         Assert.Contains("> ill help him", Play.Then("click thesecondMessage", "wait 0.5"));
