@@ -98,6 +98,7 @@ namespace UnityEngine
             {
                 foreach (Transform t in g.transform.Tree()) MarkDestroyed(t.gameObject);
                 g.transform.AttachTo(null);
+                scene.RemoveAll(x => x.destroyed);
                 coroutines.ForEach(c => c.done |= c.owner.gameObject.destroyed);
             }
             else if (o is Component c)
@@ -117,10 +118,14 @@ namespace UnityEngine
         internal static IEnumerable<MonoBehaviour> Behaviours() { return Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => !b.destroyed).ToList(); }
 
         /// <summary>Calls a message by name, public or not; one that returns IEnumerator runs as a coroutine.</summary>
+        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+
         internal static void Send(MonoBehaviour b, string message, params object[] args)
         {
-            MethodInfo m = b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(x => x.Name == message && x.GetParameters().Length == args.Length);
+            var key = (b.GetType(), message);
+            if (!messages.TryGetValue(key, out MethodInfo m))
+                messages[key] = m = b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(x => x.Name == message && x.GetParameters().Length == args.Length);
             if (m == null) return;
             try
             {
@@ -261,8 +266,11 @@ namespace UnityEngine
                 prefab = new GameObject(name);
                 Host.KeepAsPrefab(prefab);
                 if (type != typeof(GameObject) && prefab.GetComponent(type) == null)
-                    prefab.components.Add((Component)Activator.CreateInstance(type));
-                foreach (Component c in prefab.components) c.gameObject = prefab;
+                {
+                    var c = (Component)Activator.CreateInstance(type);
+                    c.gameObject = prefab;
+                    prefab.components.Add(c);
+                }
                 placeholders[path + "|" + type.Name] = type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
                 return placeholders[path + "|" + type.Name];
             }
