@@ -539,7 +539,6 @@ public class playerMain : MonoBehaviour
 				if (selectedTarget != null)
 				if (selectedTarget.gameObject.tag == "Player" || selectedTarget.gameObject.tag == "quest"){
 					StartCoroutine(displayStatusText("I probably shouldnt do that."));
-					yield break;
 				}else
 				if (selectedTarget.gameObject.tag == "npc"){
 					// Range(0, 1000) with int arguments returns 0 to 999. With luck 3, each skill
@@ -1577,7 +1576,6 @@ public class playerMain : MonoBehaviour
 			if (selectedTarget != null)
 			if (selectedTarget.gameObject.tag == "Player" || selectedTarget.gameObject.tag == "quest"){
 				StartCoroutine(displayStatusText("I probably shouldnt do that."));
-				yield break;
 			}else
 			if (selectedTarget.gameObject.tag == "npc"){
 				if (UnityEngine.Random.Range(0, 1000) < luck)
@@ -1621,7 +1619,6 @@ public class playerMain : MonoBehaviour
 			if (selectedTarget != null)
 			if (selectedTarget.gameObject.tag == "Player" || selectedTarget.gameObject.tag == "quest"){
 				StartCoroutine(displayStatusText("I probably shouldnt do that."));
-				yield break;
 			}else
 			if (selectedTarget.gameObject.tag == "npc"){
 				if (UnityEngine.Random.Range(0, 1000) < luck)

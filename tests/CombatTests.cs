@@ -142,6 +142,16 @@ public class CombatTests
     }
 
     [Fact]
+    public void ARefusedSpellComesBackAfterItsCooldown()
+    {
+        Assert.Contains("> I probably shouldnt do that.", Play.Run("tap Goo", "wait 1", "click Player", "tap lightningg", "wait 4.6"));
+        Play.Then("wait 15.2", "click road", "click goblin");
+        float health = Play.Find<enemyMain>("goblin").statusHP;
+        Play.Then("tap lightningg", "wait 4.6");
+        Assert.True(Play.Find<enemyMain>("goblin").statusHP < health);
+    }
+
+    [Fact]
     public void HealingCastsForManaThenLocksOut()
     {
         string said = Play.RunWith(Play.Prefs("statusHPCur=50"), "tap Goo", "wait 1", "tap heall", "wait 2.1", "show");
