@@ -83,7 +83,7 @@ public static class Levels
         cam.tag = "MainCamera";
         cam.transform.rotation = Quaternion.Euler(new Vector3(60, 0, 0));
         cam.AddComponent<Camera>();
-        Child("camShake", cam, Vector3.zero).AddComponent<camshake>();
+        cam.AddComponent<camshake>();
 
         // The prefabs that the scripts fire or load.
         var goldPrefab = Box("GoldPrefab", Vector3.zero, new Vector3(.5f, .5f, .5f), "gold");
@@ -127,7 +127,9 @@ public static class Levels
         gui.skillspage2.transform.parent = gui.skillsArrowz.transform;
         gui.skillspage2.transform.localPosition = new Vector3(-.08f, 0, 0);
         gui.miniCam = new GameObject("miniCam");
-        gui.miniCam.AddComponent<Camera>().orthographicSize = 25;
+        var miniCam = gui.miniCam.AddComponent<Camera>();
+        miniCam.orthographicSize = 25;
+        miniCam.enabled = false;
         gui.miniCamBG = Tex("miniCamBG", -4, .701f).gameObject;
         gui.page = 1;
         gui.pages = 5;

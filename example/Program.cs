@@ -95,7 +95,7 @@ public static class Game
 
     static string At(Vector3 v) { return "(" + v.x.ToString("0.00") + ", " + v.y.ToString("0.00") + ", " + v.z.ToString("0.00") + ")"; }
 
-    // The level, its texts, the textures on screen, the visible world objects, and what OnGUI drew last frame.
+    // The level, its texts, the textures on screen, the visible world objects, the cameras, and what OnGUI drew last frame.
     static void Show()
     {
         Say("level " + Application.loadedLevelName + " at " + Time.time.ToString("0.00") + " s");
@@ -116,6 +116,11 @@ public static class Game
             var look = g.GetComponent<Renderer>();
             if ((look != null && look.isVisible) || (g.name.EndsWith("(Clone)") && g.transform.parent == null))
                 Say("object " + g.name + " at " + At(g.transform.position) + " " + g.GetComponent<Animation>()?.Playing + " " + look?.material.shader?.name);
+        }
+        foreach (GameObject g in all)
+        {
+            var cam = g.GetComponent<Camera>();
+            if (cam != null) Say("camera " + g.name + " at " + At(g.transform.position) + " size " + cam.orthographicSize + (cam.enabled ? " on" : " off"));
         }
         foreach (string drawn in GUI.Drawn) Say(drawn);
     }

@@ -144,13 +144,13 @@ public class HudTests
     [Fact]
     public void TheMinimapOpensZoomsThroughItsFourSizesAndCloses()
     {
-        Play.Run("tap Goo", "wait 1", "tap miniCamButton");
-        var map = Play.Find<Camera>("miniCam");
-        Assert.True(map.enabled);
-        var sizes = new[] { 1, 2, 3, 4 }.Select(i => { Play.Then("tap miniCamBG2", "wait 0.5"); return map.orthographicSize; });
-        Assert.Equal(new float[] { 35, 45, 55, 25 }, sizes.ToArray());
-        Assert.DoesNotContain("texture miniCamBG2", Play.Then("tap miniCamButton", "show"));
-        Assert.False(map.enabled);
+        Assert.EndsWith("size 25 off", Play.Line(Play.Run("tap Goo", "wait 1", "show"), "camera miniCam"));
+        Play.Then("tap miniCamButton");
+        var sizes = new[] { 1, 2, 3, 4 }.Select(i => Play.Line(Play.Then("tap miniCamBG2", "wait 0.5", "show"), "camera miniCam").Split(" size ")[1]);
+        Assert.Equal(new[] { "35 on", "45 on", "55 on", "25 on" }, sizes.ToArray());
+        string closed = Play.Then("tap miniCamButton", "show");
+        Assert.DoesNotContain("texture miniCamBG2", closed);
+        Assert.EndsWith("size 25 off", Play.Line(closed, "camera miniCam"));
     }
 
     [Fact]

@@ -53,13 +53,15 @@ public class StartTests
     {
         string said = Play.Run("tap Goo", "wait 0.5", "show");
         Assert.Contains("text theText: Welcome to Kozal City", said);
-        Vector3 shake = Play.At("camShake");
+        string shake = Play.Line(said, "camera MainCamera");
         string before = Play.Line(Play.Then("wait 0.1", "show"), "texture animatedTexture");
         Assert.DoesNotContain("Welcome", Play.Then("wait 0.6", "show"));
-        string after = Play.Line(Play.Then("wait 0.1", "show"), "texture animatedTexture");
+        said = Play.Then("wait 0.1", "show");
+        string after = Play.Line(said, "texture animatedTexture");
         Assert.Matches("(ki|texture[1-4])$", before);
         Assert.Matches("(ki|texture[1-4])$", after);
         Assert.NotEqual(before, after);
-        Assert.NotEqual(shake, Play.At("camShake"));
+        Assert.StartsWith("camera MainCamera at (", shake);
+        Assert.NotEqual(shake, Play.Line(said, "camera MainCamera"));
     }
 }
