@@ -366,7 +366,8 @@ public class enemyMain : MonoBehaviour
 
 	/// <summary>
 	/// Applies up to three rising hits, one second apart: damage, damage + 10, then damage + 15.
-	/// Each step rolls resist separately, and a resisted step ends the whole sequence.
+	/// Each step rolls resist separately, and a resisted step ends the whole sequence, as does a
+	/// death: an enemy killed by one step takes no later step.
 	/// </summary>
 	public virtual IEnumerator gethit3(float damage)
 	{
@@ -411,6 +412,10 @@ public class enemyMain : MonoBehaviour
 			newParticle.transform.parent = transform;
 			newParticle.transform.localPosition = Vector3.zero;
 			yield return new WaitForSeconds(1f);
+			if (dead == 1f)
+			{
+				yield break;
+			}
 			if (!(UnityEngine.Random.Range(0, 1000) >= resist))
 			{
 				StartCoroutine_Auto(Target2.displayStatusText(enemyName + " resisted the attack!"));
@@ -443,6 +448,10 @@ public class enemyMain : MonoBehaviour
 			newParticle.transform.parent = transform;
 			newParticle.transform.localPosition = Vector3.zero;
 			yield return new WaitForSeconds(1f);
+			if (dead == 1f)
+			{
+				yield break;
+			}
 			if (!(UnityEngine.Random.Range(0, 1000) >= resist))
 			{
 				StartCoroutine_Auto(Target2.displayStatusText(enemyName + " resisted the attack!"));
@@ -514,6 +523,10 @@ public class enemyMain : MonoBehaviour
 			newParticle.transform.parent = transform;
 			newParticle.transform.localPosition = Vector3.zero;
 			yield return new WaitForSeconds(1f);
+			if (dead == 1f)
+			{
+				yield break;
+			}
 			if (!(UnityEngine.Random.Range(0, 1000) >= resist))
 			{
 				StartCoroutine_Auto(Target2.displayStatusText(enemyName + " resisted the attack!"));
@@ -546,6 +559,10 @@ public class enemyMain : MonoBehaviour
 			newParticle4.transform.parent = transform;
 			newParticle4.transform.localPosition = Vector3.zero;
 			yield return new WaitForSeconds(1f);
+			if (dead == 1f)
+			{
+				yield break;
+			}
 			if (!(UnityEngine.Random.Range(0, 1000) >= resist))
 			{
 				StartCoroutine_Auto(Target2.displayStatusText(enemyName + " resisted the attack!"));

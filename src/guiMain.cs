@@ -708,6 +708,10 @@ public class guiMain : MonoBehaviour
                 Vector3 diedPos = diedButtonAd1.position;
                 diedPos.y = 1;
                 diedButtonAd1.position = diedPos;
+                // No level loads here, so loadOnce is held only for the tap: Menu and the died
+                // button work again after the revive.
+                yield return new WaitForSeconds(.2f);
+                loadOnce = 0;
             }
 		}
         else if(miniCamButton.GetScreenRect().Contains(touchObj.position) && touching2 == 0)

@@ -226,8 +226,8 @@ public class playerMain : MonoBehaviour
 		if (PlayerPrefs.GetFloat("dead") == 0) // made it first
 		PlayerPrefs.SetFloat("dead", 0);
 		died = PlayerPrefs.GetFloat("dead");
-		// A saved death is replayed on load, which runs hasDied again. That repeats the gold drop
-		// and creates another corpse.
+		// A saved death is replayed on load, which runs hasDied again: the dead state and a corpse
+		// come back (the level load removed the old one), but the gold drop is not repeated.
 		if (died == 1)
 		StartCoroutine(hasDied());
 		
@@ -1426,8 +1426,10 @@ public class playerMain : MonoBehaviour
 	public virtual IEnumerator hasDied()
 	{
 		// playOnce is local and starts at 0 on every call, so the block below runs on every call.
-		// Callers rely on died to prevent repeat calls.
+		// Callers rely on died to prevent repeat calls. A saved death replayed at the start (died
+		// is already 1 there) gives no exp and drops no gold again: that was done when it was saved.
 		int playOnce = 0;
+		float replayed = died;
 		died = 1;
 		statusHP = 0;
 		statusDex = 0;
@@ -1453,6 +1455,7 @@ public class playerMain : MonoBehaviour
 			PlayerPrefs.SetFloat("statusHPCur", statusHP);
 			PlayerPrefs.SetFloat("statusDexCur", statusDex);
 			PlayerPrefs.SetFloat("statusManaCur", statusMana);
+			if (replayed == 0)
 			expCur += UnityEngine.Random.Range(levelDisplayed / 10, levelDisplayed * 2);
 			// Range(0, 100) with int arguments gives 0 to 99. Raising diedAd therefore happens
 			// with 34% chance.
@@ -1467,24 +1470,26 @@ public class playerMain : MonoBehaviour
 			if (!ani.IsPlaying("die"))
 			AnimationPlay("die");
 			playOnce = 1;
-			Rigidbody goldClone;
-			goldClone = (Rigidbody) Instantiate(Resources.Load("GoldPrefab", typeof(Rigidbody)));
-			goldClone.transform.position = transform.position;
-			float y = goldClone.transform.position.y + 2;
-			Vector3 x = goldClone.transform.position;
-			x.y = y;
-			goldClone.transform.position = x;
-			float x1 = transform.position.x + Random.Range(-0.5f, 0.5f);
-			Vector3 x2 = goldClone.transform.position;
-			x2.x = x1;
-			goldClone.transform.position = x2;
-			float z = transform.position.z + Random.Range(-0.5f, 0.5f);
-			Vector3 x3 = goldClone.transform.position;
-			x3.z = z;
-			goldClone.transform.position = x3;
-			((goldAmount)goldClone.GetComponent(typeof(goldAmount))).amountofGold = Mathf.Round(gold * 0.15f);
-			gold -= Mathf.Round(gold * 0.15f);
-			PlayerPrefs.SetFloat("PlayerGold", gold);
+			if (replayed == 0){
+				Rigidbody goldClone;
+				goldClone = (Rigidbody) Instantiate(Resources.Load("GoldPrefab", typeof(Rigidbody)));
+				goldClone.transform.position = transform.position;
+				float y = goldClone.transform.position.y + 2;
+				Vector3 x = goldClone.transform.position;
+				x.y = y;
+				goldClone.transform.position = x;
+				float x1 = transform.position.x + Random.Range(-0.5f, 0.5f);
+				Vector3 x2 = goldClone.transform.position;
+				x2.x = x1;
+				goldClone.transform.position = x2;
+				float z = transform.position.z + Random.Range(-0.5f, 0.5f);
+				Vector3 x3 = goldClone.transform.position;
+				x3.z = z;
+				goldClone.transform.position = x3;
+				((goldAmount)goldClone.GetComponent(typeof(goldAmount))).amountofGold = Mathf.Round(gold * 0.15f);
+				gold -= Mathf.Round(gold * 0.15f);
+				PlayerPrefs.SetFloat("PlayerGold", gold);
+			}
 		}
 		foreach (Renderer item in GetComponentsInChildren<Renderer>()) {
 			foreach (Material m in item.materials) {

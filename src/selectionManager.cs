@@ -65,13 +65,13 @@ public class selectionManager : MonoBehaviour
 				if ((((Component)(hit.transform)).gameObject.tag == "npc"))
 				{
 					// attackType's y position acts as the weapon switch: 0 means melee with range
-					// under 4, 1 means bow with range under 75. Distance here is from the previous
-					// frame's target, not the clicked object.
-					if (attackType.position.y == 0 && !((Distance <= 0)) && !((Distance >= 4)) && player.died == 0 && player.castlifeDrain == 0 && player.castFireBall == 0 && player.lightningAttack == 0)
+					// under 4, 1 means bow with range under 75. Distance is the previous frame's
+					// target's, so only a click on that target attacks; another npc is selected.
+					if (attackType.position.y == 0 && selectedTarget == hit.transform && !((Distance <= 0)) && !((Distance >= 4)) && player.died == 0 && player.castlifeDrain == 0 && player.castFireBall == 0 && player.lightningAttack == 0)
 					{
 						player.meleeAttack = 1;
 					}
-					if (attackType.position.y == 1 && !((Distance <= 0)) && !((Distance >= 75)) && player.died == 0 && player.castlifeDrain == 0 && player.castFireBall == 0 && player.lightningAttack == 0)
+					if (attackType.position.y == 1 && selectedTarget == hit.transform && !((Distance <= 0)) && !((Distance >= 75)) && player.died == 0 && player.castlifeDrain == 0 && player.castFireBall == 0 && player.lightningAttack == 0)
 					{
 						player.bowAttack = 1;
 					}

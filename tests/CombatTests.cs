@@ -33,6 +33,15 @@ public class CombatTests
     }
 
     [Fact]
+    public void AClickOnAnotherNpcSelectsItWithoutAttacking()
+    {
+        Play.Run("tap Goo", "wait 1", "place Player -20 1 27.5", "wait 0.1", "click chicken", "click goblin", "wait 0.1");
+        Assert.Equal("goblin", Player.selectedTarget.name);
+        Assert.Equal(100, Player.statusDex);
+        Assert.Equal(0, Player.statusAttack);
+    }
+
+    [Fact]
     public void MeleeWithTooLittleDexSaysSo()
     {
         string said = Play.RunWith(Play.Prefs("statusDexCur=0.1"), "tap Goo", "place Player -20 1 27.5", "wait 0.1", "click chicken", "click chicken");
@@ -190,6 +199,27 @@ public class CombatTests
         if (special == "meleeAttack5") Assert.InRange(health - chicken.statusHP, 27.5f, 45);
         Assert.Equal(special == "meleeAttack6" ? 1 : 0, chicken.cantWalk);
         Assert.Equal(special == "meleeAttack7" ? 1 : 0, chicken.confused);
+    }
+
+    [Theory]
+    [InlineData("meleeAttack5")]
+    [InlineData("arrowZ3")]
+    public void ABleedOrPoisonThatKillsWithItsFirstStepCountsOneDeath(string attack)
+    {
+        Play.RunWith(Play.Prefs("playerFocus=100"), "tap Goo", "wait 1", "place Player -20 1 28.6", "wait 0.1", "click chicken");
+        var chicken = Play.Find<enemyMain>("chicken");
+        chicken.resist = 0;
+        chicken.statusHP = 2;
+        if (attack == "arrowZ3") Fire(attack, new Vector3(-20, 1.2f, 29.1f), new Vector3(0, 0, 1));
+        else
+        {
+            Player.statusAttack = 100;
+            Player.meleeAttack5 = 1;
+            Play.Then("click chicken");
+        }
+        Play.Then("wait 2.5");
+        Assert.Equal(1, Player.killcount);
+        Assert.Single(Host.SceneObjects, g => g.name == "GoldPrefab(Clone)");
     }
 
     [Fact]

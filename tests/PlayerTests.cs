@@ -106,6 +106,7 @@ public class PlayerTests
         Assert.InRange(Player.statusMana, 50, 51);
         Assert.EndsWith("normal", Play.Line(Play.Then("show"), "object Player"));
         Assert.Contains("dead=0", File.ReadAllText(file));
+        Assert.Contains("level Menu", Play.Then("wait 0.2", "tap Menuu"));
     }
 
     [Fact]

@@ -34,6 +34,8 @@ public class StartTests
         string said = Play.RunWith(Play.Prefs("dead=1", "PlayerGold=100"), "tap Goo", "wait 1", "show");
         Assert.Contains("> You have died.", said);
         Assert.EndsWith("ghost", Play.Line(said, "object Player at (0.00, 1.00, 0.00)"));
+        Assert.Contains("text goldd: 100 Gold", said);
+        Assert.DoesNotContain("GoldPrefab(Clone)", said);
     }
 
     [Fact]
