@@ -706,9 +706,12 @@ public class enemyMain : MonoBehaviour
 			GUI.skin = guiSkinn;
 			if (((Renderer)GetComponentInChildren(typeof(Renderer))).isVisible)
 			{
+				// WorldToScreenPoint measures y from the bottom, while GUI measures from the top, so
+				// y is flipped and then raised by charSize. The bar and the damage label both use it.
+				screenPos = Camera.main.WorldToScreenPoint(transform.position + (Vector3)offset);
+				screenPos.y = Screen.height - screenPos.y - charSize;
 				if (close == 1f)
 				{
-					screenPos = Camera.main.WorldToScreenPoint(transform.position + (Vector3)offset);
 					// Above half HP the bar is green, between a quarter and a half it is yellow,
 					// and below a quarter it is red. The same quarter threshold makes the enemy
 					// retreat.
@@ -724,17 +727,12 @@ public class enemyMain : MonoBehaviour
 					{
 						GUI.color = Color.red;
 					}
-					// WorldToScreenPoint measures y from the bottom, while GUI measures from the
-					// top, so y is flipped and then raised by charSize.
-					screenPos.y = Screen.height - screenPos.y - charSize;
 					GUI.HorizontalScrollbar(new Rect(screenPos.x - 45f, screenPos.y, 100f, 20f), 0f, statusHP, 0f, statusMaxHP);
 				}
 				if (hurt == 1f)
 				{
 					GUI.skin.label.fontSize = 20;
 					GUI.color = Color.red;
-					// screenPos is filled only inside the close branch. If close is 0, the label
-					// is drawn relative to the origin.
 					GUI.Label(new Rect(screenPos.x - 45f, screenPos.y - targetPos1, 300f, 300f), "-" + Mathf.Round(damageAmo));
 				}
 			}

@@ -345,10 +345,8 @@ public class guiMain : MonoBehaviour
                         skillsGroup5.transform.localPosition = new Vector3(22, 9, 1);
                     }
                 }
-                // For any page above 3 this block shows group 4. For page 4 the next block also
-                // runs and shows group 5 instead, because it runs later. Pages 5 and up keep group
-                // 4.
-                if(page > 3)
+                // Page 4 shows group 4, and page 5 and up show group 5.
+                if(page == 4)
                 {
                     if(skillsGroup4.transform.localPosition != new Vector3(0, 9, 1))
                     {
@@ -359,7 +357,7 @@ public class guiMain : MonoBehaviour
                         skillsGroup5.transform.localPosition = new Vector3(22, 9, 1);
                     }
                 }
-                if(page == 4)
+                if(page > 4)
                 {
                     if(skillsGroup5.transform.localPosition != new Vector3(0, 9, 1))
                     {
@@ -1311,9 +1309,9 @@ public class guiMain : MonoBehaviour
         else if(flameSkillUse.GetScreenRect().Contains(touchObj.position) && skillsOpened == 1)
 		{
             touching = 1;
-			// Skill slot toggles need a focus of 25 for flame, 50 for the mid-tier skills and 75
-			// for the top tier. Focus is not spent. An unused skill is placed in the first free
-			// slot, and a used one is removed from its slot.
+			// Skill slot toggles need a focus of 25 for flame and double strike, 50 for the mid-tier
+			// skills and 75 for the top tier. Focus is not spent. An unused skill is placed in the
+			// first free slot, and a used one is removed from its slot.
 			if(playerScript.focus >= 25)
 			{
             if(playerScript.focus > 0 && doOneTime == 0)
@@ -1352,7 +1350,7 @@ public class guiMain : MonoBehaviour
         else if(doubleStrikeUse.GetScreenRect().Contains(touchObj.position) && skillsOpened == 1)
 		{
             touching = 1;
-			if(playerScript.focus >= 50)
+			if(playerScript.focus >= 25)
 			{
             if(playerScript.focus > 0 && doOneTime == 0)
 				{

@@ -325,11 +325,10 @@ public class playerMain : MonoBehaviour
 
 	public virtual void checkGrounded()
 	{
-		// Only horizontal movement along x counts as walking here. Movement only along z leaves
-		// walking unchanged.
-		if (old_pos.x > transform.position.x || old_pos.x < transform.position.x)
+		// Horizontal movement, along x or z, counts as walking here.
+		if (old_pos.x > transform.position.x || old_pos.x < transform.position.x || old_pos.z > transform.position.z || old_pos.z < transform.position.z)
 		{
-			// Any x movement during melee, bow or cantWalk is undone by snapping back to old_pos.
+			// Any such movement during melee, bow or cantWalk is undone by snapping back to old_pos.
 			// This keeps attack animations in place.
 			if (cantWalk == 1 || meleeAttack == 1 || bowAttack == 1){
 				transform.position = old_pos;
@@ -461,7 +460,7 @@ public class playerMain : MonoBehaviour
 		Vector3 worldPos = Camera.main.WorldToScreenPoint(transform.position);
         // targetPos1 grows by 2 each frame while hurt, so the damage number drifts upward on
         // screen. It resets to -50 once hurt clears.
-        GUI.Label(new Rect(worldPos.x, worldPos.y - targetPos1 - 20, 300f, 300f), "-" + Mathf.Round(damageAmo) + "");
+        GUI.Label(new Rect(worldPos.x, Screen.height - worldPos.y - targetPos1 - 20, 300f, 300f), "-" + Mathf.Round(damageAmo) + "");
 		}
 	}
 	
@@ -982,7 +981,7 @@ public class playerMain : MonoBehaviour
 	{
 		damageAmo = effectAmount;
 		// A hit that arrives while gettingHit is set is ignored completely. This gives about 0.3 s
-		// of immunity after each hit: a 0.1 s delay plus the 0.2 s endhit wait.
+		// of immunity from the moment a hit lands: a 0.1 s delay plus the 0.2 s endhit wait.
 		if (gettingHit == 0){
 			// resist is compared against 0 to 999. For example, resist 5 gives a 0.5% chance to
 			// take no damage.
@@ -997,11 +996,11 @@ public class playerMain : MonoBehaviour
 			gainSkill("resist");
 			if (UnityEngine.Random.Range(0, 1000) < luck)
 			gainSkill("focus");
+			gettingHit = 1;
 				yield return new WaitForSeconds(0.1f);
 			audioo.PlayOneShot(getHittt);
 			if (!ani.IsPlaying("gethit"))
 			AnimationPlay("gethit");
-			gettingHit = 1;
 			// Damage is rounded before it is subtracted, so fractional enemy damage rounds to the
 			// nearest whole number.
 			statusHP -= Mathf.Round(effectAmount);
@@ -1501,10 +1500,10 @@ public class playerMain : MonoBehaviour
 		GameObject bodyClone;
 		bodyClone = (GameObject) Instantiate(Resources.Load("Corpse", typeof(GameObject)));
 		bodyClone.transform.position = transform.position;
-		// Only the y component of the rotation quaternion is copied to the corpse, not a y angle.
-		float shah = transform.rotation.y;
+		// The corpse gets the player's yaw.
+		float shah = transform.eulerAngles.y;
 		Quaternion shah1 = bodyClone.transform.rotation;
-		shah1.y = shah;
+		shah1.eulerAngles = new Vector3(shah1.eulerAngles.x, shah, shah1.eulerAngles.z);
 		bodyClone.transform.rotation = shah1;
 		yield return new WaitForSeconds(0.5f);
 		// HP is forced to 0 again after 1 s, overriding the regeneration skipped by the died

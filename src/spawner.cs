@@ -111,13 +111,12 @@ public class spawner : MonoBehaviour
 			GameObject monster = null;
 			monster = (GameObject)(Instantiate(monsterPrefab, point.transform.position, point.transform.rotation));
 			monster.transform.position = point.transform.position;
-			// Integer Random.Range(-1, 1) yields only -1 or 0, so the offset shifts the spawn left
-			// or back by one unit or not at all, never forward.
-			float newX = monster.transform.position.x + Random.Range(-1, 1);
+			// The spawn is scattered up to one unit around the point on x and z.
+			float newX = monster.transform.position.x + Random.Range(-1f, 1f);
 			Vector3 posX = monster.transform.position;
 			posX.x = newX;
 			monster.transform.position = posX;
-			float newZ = monster.transform.position.z + Random.Range(-1, 1);
+			float newZ = monster.transform.position.z + Random.Range(-1f, 1f);
 			Vector3 posZ = monster.transform.position;
 			posZ.z = newZ;
 			monster.transform.position = posZ;

@@ -32,7 +32,7 @@ public class EnemyTests
     [Fact]
     public void AHitShowsTheDamageLabelUnlessTheResistRollWins()
     {
-        Play.Run("tap Goo", "wait 1", "place Player 0 1 27.5", "click goblin");
+        Play.Run("tap Goo", "wait 1", "place Player 0 1 27.5", "wait 0.1", "click goblin");
         var goblin = Play.Find<enemyMain>("goblin");
         goblin.resist = 0;
         Assert.Matches("label at [0-9]+,[0-9]+: \"-[0-9]+\" size 20 red", Play.Then("click goblin", "wait 0.1", "show"));

@@ -56,7 +56,7 @@ public class HudTests
         OpenPanel("");
         Assert.Contains("texture skillsGroup2 ", Play.Then("tap skillspage1", "show"));
         Assert.Contains("texture skillsGroup1 ", Play.Then("wait 0.3", "tap skillspage2", "show"));
-        Assert.Contains("texture skillsGroup4 ", Play.Then("wait 0.3", "tap skillspage2", "show"));
+        Assert.Contains("texture skillsGroup5 ", Play.Then("wait 0.3", "tap skillspage2", "show"));
         Assert.Equal(5, Play.Find<guiMain>("HUD").page);
         Assert.Contains("texture skillsGroup1 ", Play.Then("wait 0.3", "tap skillspage1", "show"));
     }
