@@ -30,12 +30,12 @@ public class spawner : MonoBehaviour
 	{
 		// playOneTime and counted gate spawning to one attempt per six-second cycle: func runs
 		// once, then end() resets both flags after the wait.
-		if (playOneTime == ((double)0))
+		if (playOneTime == 0)
 		{
 			playOneTime = 1;
 			func();
 		}
-		if (playOneTime == ((double)1) && counted == ((double)0))
+		if (playOneTime == 1 && counted == 0)
 		{
 			counted = 1;
 			StartCoroutine(end());
@@ -50,11 +50,11 @@ public class spawner : MonoBehaviour
 	public virtual void func()
 	{
 		GameObject[] npcs = GameObject.FindGameObjectsWithTag("npc");
-		Distance = Vector3.Distance(Target.transform.position, ((Component)(this)).transform.position);
+		Distance = Vector3.Distance(Target.transform.position, transform.position);
 		// Spawns only while the player is nearer than lookatDistance and fewer npc-tagged objects
 		// exist than spawnAmount; spawned monsters presumably count toward that cap only if the
 		// prefab carries the npc tag.
-		if (!((Distance >= lookatDistance)) && !((npcs.Length >= spawnAmount)))
+		if (!(Distance >= lookatDistance) && !(npcs.Length >= spawnAmount))
 		{
 			hello();
 		}
@@ -106,19 +106,16 @@ public class spawner : MonoBehaviour
 		{
 			point = spawnPoint10;
 		}
-		if (!((point == null)))
+		if (point != null)
 		{
-			GameObject monster = null;
-			monster = (GameObject)(Instantiate(monsterPrefab, point.transform.position, point.transform.rotation));
+			GameObject monster = (GameObject)Instantiate(monsterPrefab, point.transform.position, point.transform.rotation);
 			monster.transform.position = point.transform.position;
 			// The spawn is scattered up to one unit around the point on x and z.
-			float newX = monster.transform.position.x + Random.Range(-1f, 1f);
 			Vector3 posX = monster.transform.position;
-			posX.x = newX;
+			posX.x += Random.Range(-1f, 1f);
 			monster.transform.position = posX;
-			float newZ = monster.transform.position.z + Random.Range(-1f, 1f);
 			Vector3 posZ = monster.transform.position;
-			posZ.z = newZ;
+			posZ.z += Random.Range(-1f, 1f);
 			monster.transform.position = posZ;
 		}
 	}

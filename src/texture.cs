@@ -18,19 +18,19 @@ public class texture : MonoBehaviour
 	}
 	public virtual IEnumerator check()
 	{
-		if (doOnce == ((double)0))
+		if (doOnce == 0)
 		{
 			doOnce = 1;
 			yield return new WaitForSeconds(0.1f);
-			((GUITexture)(((Component)(this)).GetComponent(typeof(GUITexture)))).texture = ki;
+			((GUITexture)GetComponent(typeof(GUITexture))).texture = ki;
 			yield return new WaitForSeconds(0.1f);
-			((GUITexture)(((Component)(this)).GetComponent(typeof(GUITexture)))).texture = texture1;
+			((GUITexture)GetComponent(typeof(GUITexture))).texture = texture1;
 			yield return new WaitForSeconds(0.1f);
-			((GUITexture)(((Component)(this)).GetComponent(typeof(GUITexture)))).texture = texture2;
+			((GUITexture)GetComponent(typeof(GUITexture))).texture = texture2;
 			yield return new WaitForSeconds(0.1f);
-			((GUITexture)(((Component)(this)).GetComponent(typeof(GUITexture)))).texture = texture3;
+			((GUITexture)GetComponent(typeof(GUITexture))).texture = texture3;
 			yield return new WaitForSeconds(0.1f);
-			((GUITexture)(((Component)(this)).GetComponent(typeof(GUITexture)))).texture = texture4;
+			((GUITexture)GetComponent(typeof(GUITexture))).texture = texture4;
 			doOnce = 0;
 		}
 	}
