@@ -236,10 +236,9 @@ public class playerMain : MonoBehaviour
 		// old_pos is taken before the 2-unit lift. The first checkGrounded then sees a drop in y
 		// and counts the player as not grounded.
 		old_pos = transform.position;
-		float y = transform.position.y + 2;
-		Vector3 x = transform.position;
-		x.y = y;
-		transform.position = x;
+		Vector3 lifted = transform.position;
+		lifted.y += 2;
+		transform.position = lifted;
 		//position saving with worlds
 		if (!string.IsNullOrEmpty(PlayerPrefs.GetString("playerWorldz")))
 		if (PlayerPrefs.GetString("playerWorldz") != Application.loadedLevelName)
@@ -252,17 +251,14 @@ public class playerMain : MonoBehaviour
 		if (PlayerPrefs.GetString("playerWorldz") == Application.loadedLevelName)
                 if (PlayerPrefs.GetFloat("playerX") != 0)
                 {
-                	float curX = PlayerPrefs.GetFloat("playerX");
                 	Vector3 pos = transform.position;
-					pos.x = curX;
+					pos.x = PlayerPrefs.GetFloat("playerX");
 					transform.position = pos;
-					float curY = PlayerPrefs.GetFloat("playerY");
                 	Vector3 pos1 = transform.position;
-					pos1.y = curY;
+					pos1.y = PlayerPrefs.GetFloat("playerY");
 					transform.position = pos1;
-					float curZ = PlayerPrefs.GetFloat("playerZ");
                 	Vector3 pos2 = transform.position;
-					pos2.z = curZ;
+					pos2.z = PlayerPrefs.GetFloat("playerZ");
 					transform.position = pos2;
                 }
 	}
@@ -281,12 +277,9 @@ public class playerMain : MonoBehaviour
 		// state.
 		if (died == 0)
 		if (diedButtonAd.position.y != -5){
-			int dos;
-			int defi = dos = -5;
-			Vector3 blankWorld;
-			blankWorld = diedButtonAd.position;
-			blankWorld.y = dos = defi;
-			diedButtonAd.position = blankWorld;
+			Vector3 buttonPos = diedButtonAd.position;
+			buttonPos.y = -5;
+			diedButtonAd.position = buttonPos;
 		}
 		
 		if (died == 1) {
@@ -296,11 +289,9 @@ public class playerMain : MonoBehaviour
 			// here so the revive starts only once.
 			if (adsShow.transform.position.y >= 1){
 				StartCoroutine(comeAlive());
-				int defi;
-				Vector3 blankWorld;
-				blankWorld = adsShow.transform.position;
-				blankWorld.y = defi = 0;
-				adsShow.transform.position = blankWorld;
+				Vector3 adsPos = adsShow.transform.position;
+				adsPos.y = 0;
+				adsShow.transform.position = adsPos;
 			}
 		}
 		if(selectedTarget != null)
@@ -311,13 +302,11 @@ public class playerMain : MonoBehaviour
 			if (meleeAttack == 0){
 				Quaternion rotation = Quaternion.LookRotation( selectedTarget.transform.position - transform.position );
 				transform.rotation = rotation;
-				int curx = 0;
 				Quaternion rotation1 = transform.rotation;
-				rotation1.x = curx;
+				rotation1.x = 0;
 				transform.rotation = rotation1;
-				int curz = 0;
 				Quaternion rotation2 = transform.rotation;
-				rotation2.z = curz;
+				rotation2.z = 0;
 				transform.rotation = rotation2;
 			}
 		}
@@ -460,7 +449,7 @@ public class playerMain : MonoBehaviour
 		Vector3 worldPos = Camera.main.WorldToScreenPoint(transform.position);
         // targetPos1 grows by 2 each frame while hurt, so the damage number drifts upward on
         // screen. It resets to -50 once hurt clears.
-        GUI.Label(new Rect(worldPos.x, Screen.height - worldPos.y - targetPos1 - 20, 300f, 300f), "-" + Mathf.Round(damageAmo) + "");
+        GUI.Label(new Rect(worldPos.x, Screen.height - worldPos.y - targetPos1 - 20, 300f, 300f), "-" + Mathf.Round(damageAmo));
 		}
 	}
 	
@@ -480,13 +469,11 @@ public class playerMain : MonoBehaviour
 				if (meleeAttack == 1){
 					rotation = Quaternion.LookRotation( selectedTarget.transform.position - transform.position );
 					transform.rotation = rotation;
-					int blah = 0;
 					Quaternion rotation1 = transform.rotation;
-					rotation1.x = blah;
+					rotation1.x = 0;
 					transform.rotation = rotation1;
-					int blah2 = 0;
 					Quaternion rotation2 = transform.rotation;
-					rotation2.z = blah2;
+					rotation2.z = 0;
 					transform.rotation = rotation2;
 				}
 				if (curDistance < 95)
@@ -494,13 +481,11 @@ public class playerMain : MonoBehaviour
 				if (meleeAttack == 0){
 					rotation = Quaternion.LookRotation( selectedTarget.transform.position - transform.position );
 					transform.rotation = rotation;
-					int curx = 0;
 					Quaternion rotation1 = transform.rotation;
-					rotation1.x = curx;
+					rotation1.x = 0;
 					transform.rotation = rotation1;
-					int curz = 0;
 					Quaternion rotation2 = transform.rotation;
-					rotation2.z = curz;
+					rotation2.z = 0;
 					transform.rotation = rotation2;
 				}
 			}
@@ -948,10 +933,10 @@ public class playerMain : MonoBehaviour
 		foreach(Collider ua in Physics.OverlapSphere(selectedTarget.transform.position, radius)){
 			if (ua.tag == "npc"){
 				ua.GetComponent< enemyMain >().gethit(damag);
-				Transform emitterObj = Instantiate(Resources.Load("particles/" + "break", typeof(Transform)), new Vector3(0, 0, 0), Quaternion.Euler(Vector3.zero)) as Transform;
+				Transform emitterObj = Instantiate(Resources.Load("particles/" + "break", typeof(Transform)), Vector3.zero, Quaternion.Euler(Vector3.zero)) as Transform;
 				emitterObj.transform.parent = ua.transform;
 				
-				emitterObj.transform.localPosition = new Vector3(0, 0, 0);
+				emitterObj.transform.localPosition = Vector3.zero;
 				}
 			
 			}
@@ -1019,7 +1004,6 @@ public class playerMain : MonoBehaviour
 	{
 		// Picks between the idle and combat-stance animations. Either one plays only when no other
 		// action, flag or listed animation is active.
-		bool done = true;
 		if (died == 1)
 		combatt = 1;
 		if (fallTime < Time.time)
@@ -1037,7 +1021,7 @@ public class playerMain : MonoBehaviour
 		if (!ani.IsPlaying("attack3"))
 		if (!ani.IsPlaying("casting"))
 		if (!ani.IsPlaying("land"))
-		if (isgrounded == done)
+		if (isgrounded)
 		if (gettingHit == 0)
 		if (bowAttack == 0)
 		if (meleeAttack == 0)
@@ -1058,7 +1042,7 @@ public class playerMain : MonoBehaviour
 		if (!ani.IsPlaying("attack3"))
 		if (!ani.IsPlaying("casting"))
 		if (!ani.IsPlaying("land"))
-		if (isgrounded == done)
+		if (isgrounded)
 		if (gettingHit == 0)
 		if (bowAttack == 0)
 		if (meleeAttack == 0)
@@ -1075,7 +1059,6 @@ public class playerMain : MonoBehaviour
 	//check health and stuff
 	public virtual IEnumerator checkStats()
 	{
-		bool done = true;
 		// Levels up once per 5 s window. Leftover experience is discarded, and experience resets
 		// to 15. For example, exptoGo goes from 150 to 255 (150 + 105), then to 434.
 		if (expCur > exptoGo)
@@ -1096,7 +1079,7 @@ public class playerMain : MonoBehaviour
 		}
 		//jumping
 		if (jump == 1)
-		if (jumping == 0 && isgrounded == done){
+		if (jumping == 0 && isgrounded){
 			if (onlyOnce1 == 0){
 				if (statusDex < statusMaxDex / 52){
 					onlyOnce1 = 1;
@@ -1130,21 +1113,19 @@ public class playerMain : MonoBehaviour
 		if (bowAttack == 0)
 		if (jumping == 0)
 		cantWalk = 0;
-		if (isgrounded == done)
+		if (isgrounded)
 		if (fallTime != 0)
 		fallTime = 0;
 		// The x and z quaternion components are zeroed every frame to keep the body upright. Only
 		// rotation about y survives.
 		if (transform.rotation.x > 0 || transform.rotation.x < 0){
-			int curx = 0;
 			Quaternion rotation = transform.rotation;
-			rotation.x = curx;
+			rotation.x = 0;
 			transform.rotation = rotation;
 		}
 		if (transform.rotation.z > 0 || transform.rotation.z < 0){
-			int curz = 0;
 			Quaternion rotation = transform.rotation;
-			rotation.z = curz;
+			rotation.z = 0;
 			transform.rotation = rotation;
 		}
 		
@@ -1211,11 +1192,9 @@ public class playerMain : MonoBehaviour
 		if (healingStone.transform.position.y >= 1){
 			healed = 0;
 			healer = 1;
-			int defi;
-			Vector3 yeah;
-			yeah = healingStone.transform.position;
-			yeah.y = defi = 0;
-			healingStone.transform.position = yeah;
+			Vector3 stonePos = healingStone.transform.position;
+			stonePos.y = 0;
+			healingStone.transform.position = stonePos;
 			aParticle("healParticle");
 			if (!ani.IsPlaying("casting"))
 			AnimationPlay("casting");
@@ -1392,10 +1371,8 @@ public class playerMain : MonoBehaviour
 	if (justOnce == 0){
 		PlayerPrefs.SetFloat("dead", 0);
 		justOnce = 1;
-		int defi =0;
-		Vector3 grey;
-		grey = GameObject.Find("deadGrey").transform.position;
-		grey.y = defi;
+		Vector3 grey = GameObject.Find("deadGrey").transform.position;
+		grey.y = 0;
 		GameObject.Find("deadGrey").transform.position =grey;
 		
 		// Renderers get their original shader back, and the map marker returns to the ghost
@@ -1434,21 +1411,17 @@ public class playerMain : MonoBehaviour
 		statusDex = 0;
 		statusMana = 0;
 		statusAttack = 0;
-		int defi =1;
-		Vector3 grey;
-		grey = GameObject.Find("deadGrey").transform.position;
-		grey.y = defi;
+		Vector3 grey = GameObject.Find("deadGrey").transform.position;
+		grey.y = 1;
 		GameObject.Find("deadGrey").transform.position =grey;
 		if (playOnce == 0){
 			meleeAttack = 0;
 			bowAttack = 0;
 			StartCoroutine(displayStatusText("You have died."));
 			if (GameObject.Find("InventoryGUI").transform.position.y == 1){
-				int blah1 = 0;
-				Vector3 blah;
-				blah = GameObject.Find("InventoryGUI").transform.position;
-				blah.y = blah1;
-				GameObject.Find("InventoryGUI").transform.position =blah;
+				Vector3 inventoryPos = GameObject.Find("InventoryGUI").transform.position;
+				inventoryPos.y = 0;
+				GameObject.Find("InventoryGUI").transform.position = inventoryPos;
 			}
 			PlayerPrefs.SetFloat("dead", 1);
 			PlayerPrefs.SetFloat("statusHPCur", statusHP);
@@ -1459,32 +1432,26 @@ public class playerMain : MonoBehaviour
 			// Range(0, 100) with int arguments gives 0 to 99. Raising diedAd therefore happens
 			// with 34% chance.
 			if (UnityEngine.Random.Range(0, 100) > 65){
-				int newWorld3 = 10;
-				Vector3 yorld;
-				yorld = diedAd.transform.position;
-				yorld.y = newWorld3;
-				diedAd.transform.position = yorld;
+				Vector3 diedAdPos = diedAd.transform.position;
+				diedAdPos.y = 10;
+				diedAd.transform.position = diedAdPos;
 			}
 			audioo.PlayOneShot(Dieee);
 			if (!ani.IsPlaying("die"))
 			AnimationPlay("die");
 			playOnce = 1;
 			if (replayed == 0){
-				Rigidbody goldClone;
-				goldClone = (Rigidbody) Instantiate(Resources.Load("GoldPrefab", typeof(Rigidbody)));
+				Rigidbody goldClone = (Rigidbody) Instantiate(Resources.Load("GoldPrefab", typeof(Rigidbody)));
 				goldClone.transform.position = transform.position;
-				float y = goldClone.transform.position.y + 2;
-				Vector3 x = goldClone.transform.position;
-				x.y = y;
-				goldClone.transform.position = x;
-				float x1 = transform.position.x + Random.Range(-0.5f, 0.5f);
-				Vector3 x2 = goldClone.transform.position;
-				x2.x = x1;
-				goldClone.transform.position = x2;
-				float z = transform.position.z + Random.Range(-0.5f, 0.5f);
-				Vector3 x3 = goldClone.transform.position;
-				x3.z = z;
-				goldClone.transform.position = x3;
+				Vector3 goldPos = goldClone.transform.position;
+				goldPos.y += 2;
+				goldClone.transform.position = goldPos;
+				goldPos = goldClone.transform.position;
+				goldPos.x = transform.position.x + Random.Range(-0.5f, 0.5f);
+				goldClone.transform.position = goldPos;
+				goldPos = goldClone.transform.position;
+				goldPos.z = transform.position.z + Random.Range(-0.5f, 0.5f);
+				goldClone.transform.position = goldPos;
 				((goldAmount)goldClone.GetComponent(typeof(goldAmount))).amountofGold = Mathf.Round(gold * 0.15f);
 				gold -= Mathf.Round(gold * 0.15f);
 				PlayerPrefs.SetFloat("PlayerGold", gold);
@@ -1497,14 +1464,12 @@ public class playerMain : MonoBehaviour
 		}
 		
 		yield return new WaitForSeconds(0.5f);
-		GameObject bodyClone;
-		bodyClone = (GameObject) Instantiate(Resources.Load("Corpse", typeof(GameObject)));
+		GameObject bodyClone = (GameObject) Instantiate(Resources.Load("Corpse", typeof(GameObject)));
 		bodyClone.transform.position = transform.position;
 		// The corpse gets the player's yaw.
-		float shah = transform.eulerAngles.y;
-		Quaternion shah1 = bodyClone.transform.rotation;
-		shah1.eulerAngles = new Vector3(shah1.eulerAngles.x, shah, shah1.eulerAngles.z);
-		bodyClone.transform.rotation = shah1;
+		Quaternion corpseRotation = bodyClone.transform.rotation;
+		corpseRotation.eulerAngles = new Vector3(corpseRotation.eulerAngles.x, transform.eulerAngles.y, corpseRotation.eulerAngles.z);
+		bodyClone.transform.rotation = corpseRotation;
 		yield return new WaitForSeconds(0.5f);
 		// HP is forced to 0 again after 1 s, overriding the regeneration skipped by the died
 		// checks.
@@ -1547,8 +1512,7 @@ public class playerMain : MonoBehaviour
 	public virtual void useArrow()
 	{
 		Quaternion targetArrow = transformArrow.transform.rotation;
-		Rigidbody arrowClone = null;
-		arrowClone = (Rigidbody) Instantiate(arrowZ, transformArrow.transform.position, targetArrow);
+		Rigidbody arrowClone = (Rigidbody) Instantiate(arrowZ, transformArrow.transform.position, targetArrow);
 		// Basic arrows ignore archeryAbility. Their damage is strength/4 to strength.
 		arrowClone.GetComponent<arrowMain>().damageAmount = UnityEngine.Random.Range(strength / 4, strength);
 		arrowClone.AddForce(arrowClone.transform.forward * 1000);
@@ -1648,15 +1612,13 @@ public class playerMain : MonoBehaviour
 	{
 		if (name == "fireBall"){
 			Quaternion targetArrow = transformArrow.transform.rotation;
-			Rigidbody arrowClone = null;
-			arrowClone = (Rigidbody) Instantiate(fireBall, transformArrow.transform.position, targetArrow);
+			Rigidbody arrowClone = (Rigidbody) Instantiate(fireBall, transformArrow.transform.position, targetArrow);
 			arrowClone.GetComponent<arrowMain>().damageAmount = UnityEngine.Random.Range(wisdom / 4, wisdom * 2);
 			arrowClone.AddForce(arrowClone.transform.forward * 1000);
 		}
 		if (name == "lifeDrain"){
 			Quaternion targetArrow = transformArrow.transform.rotation;
-			Rigidbody arrowClone = null;
-			arrowClone = (Rigidbody) Instantiate(lifeDrain, transformArrow.transform.position, targetArrow);
+			Rigidbody arrowClone = (Rigidbody) Instantiate(lifeDrain, transformArrow.transform.position, targetArrow);
 			// Life drain rolls up to wisdom × 4, twice the fireball maximum of wisdom × 2.
 			arrowClone.GetComponent<arrowMain>().damageAmount = UnityEngine.Random.Range(wisdom / 4, wisdom * 4);
 			arrowClone.AddForce(arrowClone.transform.forward * 1000);
@@ -1683,7 +1645,7 @@ public class playerMain : MonoBehaviour
 			StartCoroutine(yielderer("doitOnce"));
 			}
 		}
-		Transform emitterObj = Instantiate(Resources.Load("particles/" + name, typeof(Transform)), new Vector3(0, 0, 0), Quaternion.Euler(Vector3.zero)) as Transform;
+		Transform emitterObj = Instantiate(Resources.Load("particles/" + name, typeof(Transform)), Vector3.zero, Quaternion.Euler(Vector3.zero)) as Transform;
 		if (name == "lightningParticle")
 		if (selectedTarget != null)
 		emitterObj.transform.parent = selectedTarget.transform;
@@ -1694,13 +1656,12 @@ public class playerMain : MonoBehaviour
 		if (name != "lightningParticle2" && name != "healParticle2" && name != "fireBall2" && name != "lifeDrain2" && name != "lightningParticle")
 		emitterObj.transform.parent = transform;
 		
-		emitterObj.transform.localPosition = new Vector3(0, 0, 0);
+		emitterObj.transform.localPosition = Vector3.zero;
 	}
 	
 	//save all variables
 	public virtual void saveAll()
 	{
-		bool truer = true;
 		PlayerPrefs.SetFloat("expCur", expCur);
 		PlayerPrefs.SetFloat("exptoGo", exptoGo);
 		PlayerPrefs.SetFloat("PlayerLevel", levelDisplayed);
@@ -1722,7 +1683,7 @@ public class playerMain : MonoBehaviour
 		PlayerPrefs.SetFloat("playermeleeAbility", meleeAbility);
 		PlayerPrefs.SetFloat("playerarcheryAbility", archeryAbility);
 		//save player position
-		if (isgrounded == truer){
+		if (isgrounded){
 			PlayerPrefs.SetFloat("playerX", transform.position.x);
 			PlayerPrefs.SetFloat("playerY", transform.position.y);
 			PlayerPrefs.SetFloat("playerZ", transform.position.z);
