@@ -94,9 +94,9 @@ public class arrowMain : MonoBehaviour
                     // The particle is created at the origin, then parented and zeroed, so it sits
                     // at the enemy collider's pivot rather than the contact point, and it moves
                     // with the enemy.
-                    Transform newParticle = (Transform)Instantiate((Transform)Resources.Load("particles/" + "break", typeof(Transform)), new Vector3(0, 0, 0), Quaternion.Euler(Vector3.zero));
+                    Transform newParticle = (Transform)Instantiate((Transform)Resources.Load("particles/" + "break", typeof(Transform)), Vector3.zero, Quaternion.Euler(Vector3.zero));
                     newParticle.transform.parent = contact.otherCollider.transform;
-                    newParticle.transform.localPosition = new Vector3(0, 0, 0);
+                    newParticle.transform.localPosition = Vector3.zero;
                     if (contact.otherCollider.GetComponent(typeof(enemyMain)) != null)
                     {
                         ((enemyMain)contact.otherCollider.GetComponent(typeof(enemyMain))).gethit(damageAmount);
@@ -110,9 +110,9 @@ public class arrowMain : MonoBehaviour
                     {
                         hit = 1;
                         Destroy(GetComponent(typeof(Rigidbody)));
-                        Transform newParticle = (Transform)Instantiate((Transform)Resources.Load("particles/" + "poisonAttack", typeof(Transform)), new Vector3(0, 0, 0), Quaternion.Euler(Vector3.zero));
+                        Transform newParticle = (Transform)Instantiate((Transform)Resources.Load("particles/" + "poisonAttack", typeof(Transform)), Vector3.zero, Quaternion.Euler(Vector3.zero));
                         newParticle.transform.parent = contact.otherCollider.transform;
-                        newParticle.transform.localPosition = new Vector3(0, 0, 0);
+                        newParticle.transform.localPosition = Vector3.zero;
                         if (contact.otherCollider.GetComponent(typeof(enemyMain)) != null)
                         {
                             // Poison damage goes through gethit2, run as a coroutine started on
@@ -142,9 +142,9 @@ public class arrowMain : MonoBehaviour
                             {
                                 hit = 1;
                                 Destroy(GetComponent(typeof(Rigidbody)));
-                                Transform newParticle = (Transform)Instantiate((Transform)Resources.Load("particles/" + "break", typeof(Transform)), new Vector3(0, 0, 0), Quaternion.Euler(Vector3.zero));
+                                Transform newParticle = (Transform)Instantiate((Transform)Resources.Load("particles/" + "break", typeof(Transform)), Vector3.zero, Quaternion.Euler(Vector3.zero));
                                 newParticle.transform.parent = contact.otherCollider.transform;
-                                newParticle.transform.localPosition = new Vector3(0, 0, 0);
+                                newParticle.transform.localPosition = Vector3.zero;
                                 if (contact.otherCollider.GetComponent(typeof(enemyMain)) != null)
                                 {
                                     ((enemyMain)contact.otherCollider.GetComponent(typeof(enemyMain))).gethit(damageAmount * 5);
@@ -177,12 +177,12 @@ public class arrowMain : MonoBehaviour
                                         // arrow and removes it.
                                         if (contact.otherCollider.GetComponent(typeof(enemyMain)) != null)
                                         {
-                                            Transform newParticle = (Transform)Instantiate((Transform)Resources.Load("particles/" + "explosion", typeof(Transform)), new Vector3(0, 0, 0), Quaternion.Euler(Vector3.zero));
+                                            Transform newParticle = (Transform)Instantiate((Transform)Resources.Load("particles/" + "explosion", typeof(Transform)), Vector3.zero, Quaternion.Euler(Vector3.zero));
                                             // This particle is parented to the arrow itself, so
                                             // the longer 1 second wait keeps it visible before it
                                             // is destroyed along with the arrow.
                                             newParticle.transform.parent = transform;
-                                            newParticle.transform.localPosition = new Vector3(0, 0, 0);
+                                            newParticle.transform.localPosition = Vector3.zero;
                                             ((enemyMain)contact.otherCollider.GetComponent(typeof(enemyMain))).gethit(damageAmount);
                                         }
                                         yield return new WaitForSeconds(1.0F);
@@ -196,20 +196,20 @@ public class arrowMain : MonoBehaviour
                                             // Requires a GameObject named "Player" carrying
                                             // playerMain; it is looked up on every hit of this
                                             // type.
-                                            playerMain playa = (playerMain)GameObject.Find("Player").GetComponent(typeof(playerMain));
+                                            playerMain player = (playerMain)GameObject.Find("Player").GetComponent(typeof(playerMain));
                                             Destroy(GetComponent(typeof(Rigidbody)));
                                             if (contact.otherCollider.GetComponent(typeof(enemyMain)) != null)
                                             {
-                                                Transform newParticle = (Transform)Instantiate((Transform)Resources.Load("particles/" + "explosion2", typeof(Transform)), new Vector3(0, 0, 0), Quaternion.Euler(Vector3.zero));
+                                                Transform newParticle = (Transform)Instantiate((Transform)Resources.Load("particles/" + "explosion2", typeof(Transform)), Vector3.zero, Quaternion.Euler(Vector3.zero));
                                                 newParticle.transform.parent = transform;
-                                                newParticle.transform.localPosition = new Vector3(0, 0, 0);
+                                                newParticle.transform.localPosition = Vector3.zero;
                                                 ((enemyMain)contact.otherCollider.GetComponent(typeof(enemyMain))).gethit(damageAmount);
                                                 // Heals half the damage dealt, unrounded: a damage
                                                 // of 3 adds 1.5 HP, while the status text shows
                                                 // Mathf.Round(1.5), which is "+ 2".
-                                                playa.statusHP = playa.statusHP + damageAmount / 2;
-                                                playa.aParticle("healParticle");
-                                                StartCoroutine(playa.displayStatusText("+ " + Mathf.Round(damageAmount / 2) + " health from " + ((enemyMain)contact.otherCollider.GetComponent(typeof(enemyMain))).enemyName + ""));
+                                                player.statusHP = player.statusHP + damageAmount / 2;
+                                                player.aParticle("healParticle");
+                                                StartCoroutine(player.displayStatusText("+ " + Mathf.Round(damageAmount / 2) + " health from " + ((enemyMain)contact.otherCollider.GetComponent(typeof(enemyMain))).enemyName));
                                             }
                                             yield return new WaitForSeconds(1.0F);
                                             Destroy(gameObject);
@@ -225,9 +225,9 @@ public class arrowMain : MonoBehaviour
                                                 {
                                                     hit = 1;
                                                     Destroy(GetComponent(typeof(Rigidbody)));
-                                                    Transform newParticle = (Transform)Instantiate((Transform)Resources.Load("particles/" + "break", typeof(Transform)), new Vector3(0, 0, 0), Quaternion.Euler(Vector3.zero));
+                                                    Transform newParticle = (Transform)Instantiate((Transform)Resources.Load("particles/" + "break", typeof(Transform)), Vector3.zero, Quaternion.Euler(Vector3.zero));
                                                     newParticle.transform.parent = transform;
-                                                    newParticle.transform.localPosition = new Vector3(0, 0, 0);
+                                                    newParticle.transform.localPosition = Vector3.zero;
                                                     yield return new WaitForSeconds(0.2f);
                                                     Destroy(gameObject);
                                                 }

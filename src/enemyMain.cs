@@ -49,8 +49,7 @@ public class enemyMain : MonoBehaviour
 		// first surfaces.
 		if (enemyName == "ghoul")
 		{
-			Renderer[] renderers = null;
-			renderers = GetComponentsInChildren<Renderer>();
+			Renderer[] renderers = GetComponentsInChildren<Renderer>();
 			int index = 0;
 			int length = renderers.Length;
 			while (index < length)
@@ -223,8 +222,7 @@ public class enemyMain : MonoBehaviour
 			{
 				AnimationPlay("surface", 1f);
 			}
-			Renderer[] renderers = null;
-			renderers = GetComponentsInChildren<Renderer>();
+			Renderer[] renderers = GetComponentsInChildren<Renderer>();
 			int index = 0;
 			int length = renderers.Length;
 			while (index < length)
@@ -253,8 +251,7 @@ public class enemyMain : MonoBehaviour
 			{
 				AnimationPlay("surface", 1f);
 			}
-			Renderer[] renderers = null;
-			renderers = GetComponentsInChildren<Renderer>();
+			Renderer[] renderers = GetComponentsInChildren<Renderer>();
 			int index = 0;
 			int length = renderers.Length;
 			while (index < length)
@@ -765,7 +762,6 @@ public class enemyMain : MonoBehaviour
 		{
 			Target2.expCur = Target2.expCur + expGive;
 		}
-		string goldPrefab = "GoldPrefab";
 		if (boss == 0)
 		{
 			amountOfGold = UnityEngine.Random.Range(5, 65);
@@ -778,8 +774,7 @@ public class enemyMain : MonoBehaviour
 		{
 			amountOfGold = UnityEngine.Random.Range(220, 8200);
 		}
-		Rigidbody goldClone = null;
-		goldClone = UnityEngine.Object.Instantiate<Rigidbody>((Rigidbody)Resources.Load(goldPrefab, typeof(Rigidbody)));
+		Rigidbody goldClone = UnityEngine.Object.Instantiate<Rigidbody>((Rigidbody)Resources.Load("GoldPrefab", typeof(Rigidbody)));
 		// Gold spawns 2 units above the corpse so it can fall onto the ground.
 		goldClone.transform.position = transform.position;
 		Vector3 goldPosition = goldClone.transform.position;
@@ -921,8 +916,7 @@ public class enemyMain : MonoBehaviour
 			// Skips spawning when the roll landed on a slot boundary.
 			if (itemPrefab != null)
 			{
-				Rigidbody itemClone = null;
-				itemClone = UnityEngine.Object.Instantiate<Rigidbody>((Rigidbody)Resources.Load(itemPrefab, typeof(Rigidbody)));
+				Rigidbody itemClone = UnityEngine.Object.Instantiate<Rigidbody>((Rigidbody)Resources.Load(itemPrefab, typeof(Rigidbody)));
 				itemClone.transform.position = transform.position;
 				Vector3 itemPosition = itemClone.transform.position;
 				itemPosition.y = itemClone.transform.position.y + 2f;
@@ -947,7 +941,7 @@ public class enemyMain : MonoBehaviour
 	{
 		if (animname == "attack")
 		{
-			anii[animname + ""].normalizedSpeed = animationSpeed;
+			anii[animname].normalizedSpeed = animationSpeed;
 		}
 		if (anii.IsPlaying(animname))
 		{

@@ -211,21 +211,19 @@ public class guiMain : MonoBehaviour
 	{
     	// Each of the four compares below assigns only when the enabled state differs, so an
     	// overlay that is already shown is not assigned again.
-    	var ln = true;
         if(Application.loadedLevelName != "Menu")
         {
-            var goldVar = playerScript.gold;
             // Rewriting text every frame is avoided by comparing first. With gold 1500 the label
             // reads "1500 Gold".
-            if(goldd.text != goldVar + " Gold"){
-               goldd.text = (goldVar) + " Gold";
+            if(goldd.text != playerScript.gold + " Gold"){
+               goldd.text = playerScript.gold + " Gold";
             }
             
             // The "no" overlays cover a spell button while its flag is 1 and are hidden at 0. Any
             // other flag value leaves the overlay as it was.
             if(playerScript.lightningOnce == 1)
             {
-                if(noLightning.enabled != ln)
+                if(!noLightning.enabled)
                 {
                     noLightning.enabled = true;
                 }
@@ -233,21 +231,21 @@ public class guiMain : MonoBehaviour
             
             if(playerScript.healed == 1)
             {
-                if(noHealing.enabled != ln)
+                if(!noHealing.enabled)
                 {
                     noHealing.enabled = true;
                 }
             }
             if(playerScript.fireBallOnce == 1)
             {
-                if(NOfireBallAttack.enabled != ln)
+                if(!NOfireBallAttack.enabled)
                 {
                     NOfireBallAttack.enabled = true;
                 }
             }
             if(playerScript.lifeDrainOnce == 1)
             {
-                if(NOlifeDrainAttack.enabled != ln)
+                if(!NOlifeDrainAttack.enabled)
                 {
                     NOlifeDrainAttack.enabled = true;
                 }
@@ -306,11 +304,10 @@ public class guiMain : MonoBehaviour
                     arrowPos.x = .7f;
                     skillsArrowz.transform.position = arrowPos;
                 }
-                var levelDisplayedVar = playerScript.levelDisplayed;
-                if(levelD1.text != "level " + levelDisplayedVar + ""){
-                    levelD1.text = "level " + levelDisplayedVar + "";
+                if(levelD1.text != "level " + playerScript.levelDisplayed){
+                    levelD1.text = "level " + playerScript.levelDisplayed;
                 }
-                skillsText.text = "Available skill points : " + playerScript.skillPoints + "";
+                skillsText.text = "Available skill points : " + playerScript.skillPoints;
                 // Only one skill group is shown at local x 0. The others are parked at x 22.
                 if(page == 1)
                 {
@@ -2338,21 +2335,21 @@ public class guiMain : MonoBehaviour
 				firstPos = 1;
 				PlayerPrefs.SetFloat("FPos", 1);
 				gameobj.transform.position = new Vector3(.86f, .03f, 1);
-				PlayerPrefs.SetString("" + which1 + "String", "firstPos");
+				PlayerPrefs.SetString(which1 + "String", "firstPos");
 			}
 			else if(secondPos != 1)
 			{
 				secondPos = 1;
 				PlayerPrefs.SetFloat("SPos", 1);
 				gameobj.transform.position = new Vector3(.87f, .12f, 1);
-				PlayerPrefs.SetString("" + which1 + "String", "secondPos");
+				PlayerPrefs.SetString(which1 + "String", "secondPos");
 			}
 			else if(thirdPos != 1)
 			{
 				thirdPos = 1;
 				PlayerPrefs.SetFloat("TPos", 1);
 				gameobj.transform.position = new Vector3(.93f, .15f, 1);
-				PlayerPrefs.SetString("" + which1 + "String", "thirdPos");
+				PlayerPrefs.SetString(which1 + "String", "thirdPos");
 			}
 		}
 	}
@@ -2443,25 +2440,25 @@ public class guiMain : MonoBehaviour
 		
 		// Each check rereads the key after the one before may have set it to "n", so only the slot
 		// that was actually recorded is freed.
-		if(PlayerPrefs.GetString("" + which1 + "String") != "n")
+		if(PlayerPrefs.GetString(which1 + "String") != "n")
 		{
-			if(PlayerPrefs.GetString("" + which1 + "String") == "firstPos")
+			if(PlayerPrefs.GetString(which1 + "String") == "firstPos")
 			{
 				firstPos = 0;
 				PlayerPrefs.SetFloat("FPos", 0);
-				PlayerPrefs.SetString("" + which1 + "String", "n");
+				PlayerPrefs.SetString(which1 + "String", "n");
 			}
-			if(PlayerPrefs.GetString("" + which1 + "String") == "secondPos")
+			if(PlayerPrefs.GetString(which1 + "String") == "secondPos")
 			{
 				secondPos = 0;
 				PlayerPrefs.SetFloat("SPos", 0);
-				PlayerPrefs.SetString("" + which1 + "String", "n");
+				PlayerPrefs.SetString(which1 + "String", "n");
 			}
-			if(PlayerPrefs.GetString("" + which1 + "String") == "thirdPos")
+			if(PlayerPrefs.GetString(which1 + "String") == "thirdPos")
 			{
 				thirdPos = 0;
 				PlayerPrefs.SetFloat("TPos", 0);
-				PlayerPrefs.SetString("" + which1 + "String", "n");
+				PlayerPrefs.SetString(which1 + "String", "n");
 			}
 		}
 	}
