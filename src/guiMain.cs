@@ -99,20 +99,20 @@ public class guiMain : MonoBehaviour
 
     Vector3 prevPos;
     Vector3 actualPos;
-    float attacker1;
-    float attackerB;
-    float attackerB1;
-    float attackerB2;
-    float attackerB3;
-    float attackerB4;
-    float attackerB5;
-    float attacker2;
-    float attackee1;
-    float attackee2;
-    float attackee2A;
-    float attackee2B;
-    float attackee2C;
-    float attackee2D;
+    float meleeReady2;
+    float bowReady3;
+    float bowReady4;
+    float bowReady5;
+    float bowReady6;
+    float bowReady7;
+    float bowReady8;
+    float meleeReady3;
+    float bowReady2;
+    float meleeReady4;
+    float meleeReady5;
+    float meleeReady6;
+    float meleeReady7;
+    float meleeReady8;
     float once;
     float once1;
     float doOneTime;
@@ -181,7 +181,7 @@ public class guiMain : MonoBehaviour
 			textPos.x = .5f;
 			theText.transform.position = textPos;
 			textOpen = 1;
-			StartCoroutine(yieldinger());
+			StartCoroutine(hideWelcomeText());
 			player = GameObject.Find("Player");
 			inventarr = GameObject.Find("InventoryGUI");
 			// The unselected textures are captured once, before Update first overwrites any button
@@ -428,67 +428,67 @@ public class guiMain : MonoBehaviour
             {
                 // 25 melee
                 bowAttackk2.texture = bowGrey;
-                attackee1 = 0;
+                bowReady2 = 0;
                 playerScript.bowAttack2 = 0;
                 Attackk2.texture = bowGrey;
-                attacker1 = 0;
+                meleeReady2 = 0;
                 playerScript.meleeAttack2 = 0;
             }
             if(playerScript.statusAttack < 50)
             {
                 // 50 melee
                 Attackk3.texture = bowGrey;
-                attacker2 = 0;
+                meleeReady3 = 0;
                 playerScript.meleeAttack3 = 0;
                 Attackk4.texture = bowGrey;
-                attackee2 = 0;
+                meleeReady4 = 0;
                 playerScript.meleeAttack4 = 0;
                 Attackk5.texture = bowGrey;
-                attackee2A = 0;
+                meleeReady5 = 0;
                 playerScript.meleeAttack5 = 0;
                 // 50 bow
                 bowAttackk3.texture = bowGrey;
                 playerScript.bowAttack3 = 0;
-                attackerB = 0;
+                bowReady3 = 0;
                 bowAttackk4.texture = bowGrey;
                 playerScript.bowAttack4 = 0;
-                attackerB1 = 0;
+                bowReady4 = 0;
                 bowAttackk5.texture = bowGrey;
                 playerScript.bowAttack5 = 0;
-                attackerB2 = 0;
+                bowReady5 = 0;
             }
             if(playerScript.statusAttack < 75)
             {
                 // 75 melee
                 Attackk6.texture = bowGrey;
-                attackee2B = 0;
+                meleeReady6 = 0;
                 playerScript.meleeAttack6 = 0;
                 Attackk7.texture = bowGrey;
-                attackee2C = 0;
+                meleeReady7 = 0;
                 playerScript.meleeAttack7 = 0;
                 Attackk8.texture = bowGrey;
-                attackee2D = 0;
+                meleeReady8 = 0;
                 playerScript.meleeAttack8 = 0;
                 // 75 bow
                 bowAttackk6.texture = bowGrey;
                 playerScript.bowAttack6 = 0;
-                attackerB3 = 0;
+                bowReady6 = 0;
                 bowAttackk7.texture = bowGrey;
                 playerScript.bowAttack7 = 0;
-                attackerB4 = 0;
+                bowReady7 = 0;
                 bowAttackk8.texture = bowGrey;
                 playerScript.bowAttack8 = 0;
-                attackerB5 = 0;
+                bowReady8 = 0;
             }
             // The restore branches only apply to unselected buttons, because a selected button
-            // gets its select texture below. The attacker, attackee and attackerB flags set to 1
+            // gets its select texture below. The meleeReady and bowReady flags set to 1
             // here are what allow check to accept a tap on that button.
             if(playerScript.statusAttack > 25)
             {
                 if(playerScript.bowAttack2 == 0)
                 {
                     bowAttackk2.texture = bowOrig;
-                    attackee1 = 1;
+                    bowReady2 = 1;
                 }
             }
             if(playerScript.statusAttack > 50)
@@ -496,17 +496,17 @@ public class guiMain : MonoBehaviour
                 if(playerScript.bowAttack3 == 0)
                 {
                     bowAttackk3.texture = bow2Orig;
-                    attackerB = 1;
+                    bowReady3 = 1;
                 }
                 if(playerScript.bowAttack4 == 0)
                 {
                     bowAttackk4.texture = bow3Orig;
-                    attackerB1 = 1;
+                    bowReady4 = 1;
                 }
                 if(playerScript.bowAttack5 == 0)
                 {
                     bowAttackk5.texture = bow4Orig;
-                    attackerB2 = 1;
+                    bowReady5 = 1;
                 }
             }
             if(playerScript.statusAttack > 75)
@@ -514,17 +514,17 @@ public class guiMain : MonoBehaviour
                 if(playerScript.bowAttack6 == 0)
                 {
                     bowAttackk6.texture = bow5Orig;
-                    attackerB3 = 1;
+                    bowReady6 = 1;
                 }
                 if(playerScript.bowAttack7 == 0)
                 {
                     bowAttackk7.texture = bow6Orig;
-                    attackerB4 = 1;
+                    bowReady7 = 1;
                 }
                 if(playerScript.bowAttack8 == 0)
                 {
                     bowAttackk8.texture = bow7Orig;
-                    attackerB5 = 1;
+                    bowReady8 = 1;
                 }
             }
             if(playerScript.statusAttack > 25)
@@ -532,7 +532,7 @@ public class guiMain : MonoBehaviour
                 if(playerScript.meleeAttack2 == 0)
                 {
                     Attackk2.texture = attackOrig;
-                    attacker1 = 1;
+                    meleeReady2 = 1;
                 }
             }
             if(playerScript.statusAttack > 50)
@@ -540,17 +540,17 @@ public class guiMain : MonoBehaviour
                 if(playerScript.meleeAttack3 == 0)
                 {
                     Attackk3.texture = attack1Orig;
-                    attacker2 = 1;
+                    meleeReady3 = 1;
                 }
                 if(playerScript.meleeAttack4 == 0)
                 {
                     Attackk4.texture = attack2Orig;
-                    attackee2 = 1;
+                    meleeReady4 = 1;
                 }
                 if(playerScript.meleeAttack5 == 0)
                 {
                     Attackk5.texture = attack3Orig;
-                    attackee2A = 1;
+                    meleeReady5 = 1;
                 }
             }
             if(playerScript.statusAttack > 75)
@@ -558,17 +558,17 @@ public class guiMain : MonoBehaviour
                 if(playerScript.meleeAttack6 == 0)
                 {
                     Attackk6.texture = attack4Orig;
-                    attackee2B = 1;
+                    meleeReady6 = 1;
                 }
                 if(playerScript.meleeAttack7 == 0)
                 {
                     Attackk7.texture = attack5Orig;
-                    attackee2C = 1;
+                    meleeReady7 = 1;
                 }
                 if(playerScript.meleeAttack8 == 0)
                 {
                     Attackk8.texture = attack6Orig;
-                    attackee2D = 1;
+                    meleeReady8 = 1;
                 }
             }
             // Selection textures are applied last, so they override both the grey and the original
@@ -755,7 +755,7 @@ public class guiMain : MonoBehaviour
             touching = 1;
 			playerScript.jump = 1;
 		}
-		else if(Attackk2.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attacker1 == 1)
+		else if(Attackk2.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && meleeReady2 == 1)
 		{
 				touching = 1;
 				// The melee and bow buttons are toggles. Selecting one first calls killOther, so
@@ -775,7 +775,7 @@ public class guiMain : MonoBehaviour
 				}
 				
 		}
-		else if(Attackk3.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attacker2 == 1)
+		else if(Attackk3.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && meleeReady3 == 1)
 		{
 				touching = 1;
 				if(playerScript.statusAttack > 50)
@@ -791,7 +791,7 @@ public class guiMain : MonoBehaviour
 					}
 				}
 		}
-		else if(Attackk4.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attackee2 == 1)
+		else if(Attackk4.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && meleeReady4 == 1)
 		{
 				touching = 1;
 				if(playerScript.statusAttack > 50)
@@ -807,7 +807,7 @@ public class guiMain : MonoBehaviour
 					}
 				}
 		}
-		else if(Attackk5.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attackee2A == 1)
+		else if(Attackk5.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && meleeReady5 == 1)
 		{
 				touching = 1;
 				if(playerScript.statusAttack > 50)
@@ -823,7 +823,7 @@ public class guiMain : MonoBehaviour
 					}
 				}
 		}
-		else if(Attackk6.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attackee2B == 1)
+		else if(Attackk6.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && meleeReady6 == 1)
 		{
 				touching = 1;
 				if(playerScript.statusAttack > 75)
@@ -839,7 +839,7 @@ public class guiMain : MonoBehaviour
 					}
 				}
 		}
-		else if(Attackk7.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attackee2C == 1)
+		else if(Attackk7.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && meleeReady7 == 1)
 		{
 				touching = 1;
 				if(playerScript.statusAttack > 75)
@@ -855,7 +855,7 @@ public class guiMain : MonoBehaviour
 					}
 				}
 		}
-		else if(Attackk8.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attackee2D == 1)
+		else if(Attackk8.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && meleeReady8 == 1)
 		{
 				touching = 1;
 				if(playerScript.statusAttack > 75)
@@ -871,7 +871,7 @@ public class guiMain : MonoBehaviour
 					}
 				}
 		}
-		else if(bowAttackk2.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attackee1 == 1)
+		else if(bowAttackk2.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && bowReady2 == 1)
 		{
 			// For bow buttons, touching is set only once the stat check passes. The melee branches
 			// set it before that check.
@@ -889,7 +889,7 @@ public class guiMain : MonoBehaviour
 				}
 			}
 		}
-		else if(bowAttackk3.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attackerB == 1)
+		else if(bowAttackk3.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && bowReady3 == 1)
 		{
 			if(playerScript.statusAttack > 50)
 			{
@@ -905,7 +905,7 @@ public class guiMain : MonoBehaviour
 				}
 			}
 		}
-		else if(bowAttackk4.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attackerB1 == 1)
+		else if(bowAttackk4.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && bowReady4 == 1)
 		{
 			if(playerScript.statusAttack > 50)
 			{
@@ -921,7 +921,7 @@ public class guiMain : MonoBehaviour
 				}
 			}
 		}
-		else if(bowAttackk5.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attackerB2 == 1)
+		else if(bowAttackk5.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && bowReady5 == 1)
 		{
 			if(playerScript.statusAttack > 50)
 			{
@@ -937,7 +937,7 @@ public class guiMain : MonoBehaviour
 				}
 			}
 		}
-		else if(bowAttackk6.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attackerB3 == 1)
+		else if(bowAttackk6.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && bowReady6 == 1)
 		{
 			if(playerScript.statusAttack > 75)
 			{
@@ -953,7 +953,7 @@ public class guiMain : MonoBehaviour
 				}
 			}
 		}
-		else if(bowAttackk7.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attackerB4 == 1)
+		else if(bowAttackk7.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && bowReady7 == 1)
 		{
 			if(playerScript.statusAttack > 75)
 			{
@@ -969,7 +969,7 @@ public class guiMain : MonoBehaviour
 				}
 			}
 		}
-		else if(bowAttackk8.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && attackerB5 == 1)
+		else if(bowAttackk8.GetScreenRect().Contains(touchObj.position) && touching2 == 0 && playerScript.died == 0 && bowReady8 == 1)
 		{
 			if(playerScript.statusAttack > 75)
 			{
@@ -1819,7 +1819,7 @@ public class guiMain : MonoBehaviour
 	/// Hides the welcome text after one second by moving it to x -2. After a further half second it
 	/// clears meleeAttack on the player.
 	/// </summary>
-	public virtual IEnumerator yieldinger() 
+	public virtual IEnumerator hideWelcomeText() 
 	{
 	    if(textOpen == 1)
 		{
