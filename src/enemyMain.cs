@@ -97,17 +97,17 @@ public class enemyMain : MonoBehaviour
 			rotation.z = 0f;
 			transform.rotation = rotation;
 		}
-		// walkOnce keeps a stun from starting yieldinger more than once. Confusion has no such
+		// walkOnce keeps a stun from starting recover more than once. Confusion has no such
 		// guard, so a new coroutine starts on every confused frame.
 		if (cantWalk == 1f && walkOnce == 0f)
 		{
 			walkOnce = 1f;
-			StartCoroutine_Auto(yieldinger());
+			StartCoroutine_Auto(recover());
 		}
 		if (confused == 1f)
 		{
 			lookat2();
-			StartCoroutine_Auto(yieldinger());
+			StartCoroutine_Auto(recover());
 		}
 		// Once a ghoul has surfaced, both ranges are forced to 10 every frame, so values set in
 		// the inspector no longer apply.
@@ -275,7 +275,7 @@ public class enemyMain : MonoBehaviour
 	/// While confused, the enemy waits 10 s and then clears confused. After that it waits another
 	/// 15 s before it can walk again, so a confused enemy stays stuck for 25 s.
 	/// </summary>
-	public virtual IEnumerator yieldinger()
+	public virtual IEnumerator recover()
 	{
 		if (confused == 1f)
 		{

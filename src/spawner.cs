@@ -22,18 +22,18 @@ public class spawner : MonoBehaviour
 	public float lookatDistance;
 	public virtual void Start()
 	{
-		// Target must exist under the exact name "Player" at Start, or func fails when it reads
+		// Target must exist under the exact name "Player" at Start, or trySpawn fails when it reads
 		// Target.transform.
 		Target = GameObject.Find("Player");
 	}
 	public virtual void Update()
 	{
-		// playOneTime and counted gate spawning to one attempt per six-second cycle: func runs
+		// playOneTime and counted gate spawning to one attempt per six-second cycle: trySpawn runs
 		// once, then end() resets both flags after the wait.
 		if (playOneTime == 0)
 		{
 			playOneTime = 1;
-			func();
+			trySpawn();
 		}
 		if (playOneTime == 1 && counted == 0)
 		{
@@ -47,7 +47,7 @@ public class spawner : MonoBehaviour
 		playOneTime = 0;
 		counted = 0;
 	}
-	public virtual void func()
+	public virtual void trySpawn()
 	{
 		GameObject[] npcs = GameObject.FindGameObjectsWithTag("npc");
 		Distance = Vector3.Distance(Target.transform.position, transform.position);
@@ -56,10 +56,10 @@ public class spawner : MonoBehaviour
 		// prefab carries the npc tag.
 		if (!(Distance >= lookatDistance) && !(npcs.Length >= spawnAmount))
 		{
-			hello();
+			spawnMonster();
 		}
 	}
-	public virtual void hello()
+	public virtual void spawnMonster()
 	{
 		// Random.Range with ints excludes the upper bound, so roll is 1 to 99. Exact multiples of
 		// ten (10, 20 ... 90) match no band and leave point null, so no monster spawns on those
