@@ -267,7 +267,7 @@ public class playerMain : MonoBehaviour
 	public virtual void Update()
 	{
 		// Update starts checkStats and checkAttack as new coroutines every frame. Any step that
-		// must not repeat relies on the once-flags, which yielderer clears after a delay.
+		// must not repeat relies on the once-flags, which clearFlag clears after a delay.
 		CheckforIdle();
 		StartCoroutine(checkStats());
 		StartCoroutine(checkAttack());
@@ -547,7 +547,7 @@ public class playerMain : MonoBehaviour
 				}
 				if (selectedTarget == null)
 				StartCoroutine(displayStatusText("No one selected."));
-				StartCoroutine(yielderer("lightningOnce"));
+				StartCoroutine(clearFlag("lightningOnce"));
 				}
 			}else
 			if (meleeAttack == 1){
@@ -599,7 +599,7 @@ public class playerMain : MonoBehaviour
 					if (randRange <= 50 && randRange >= 25)
 					if (!ani.IsPlaying("attack2"))
 					AnimationPlay("attack2");
-					StartCoroutine(yielderer("meleeOnce"));
+					StartCoroutine(clearFlag("meleeOnce"));
 				}
 				// Special moves cost statusAttack, the focus-capped bar, instead of dex. Each
 				// requires meleeOnce to be clear, so only one special runs per cooldown.
@@ -617,7 +617,7 @@ public class playerMain : MonoBehaviour
 					meleeAttacked(1, attackEffect);
 					if (!ani.IsPlaying("attack3"))
 					AnimationPlay("attack3");
-					StartCoroutine(yielderer("meleeOnce"));
+					StartCoroutine(clearFlag("meleeOnce"));
 				}
 				if (meleeAttack4 == 1 && meleeOnce == 0){
 					meleeAttack4 = 0;
@@ -635,7 +635,7 @@ public class playerMain : MonoBehaviour
 					meleeAttacked(2, attackEffect);
 					if (!ani.IsPlaying("attack3"))
 					AnimationPlay("attack3");
-					StartCoroutine(yielderer("meleeOnce"));
+					StartCoroutine(clearFlag("meleeOnce"));
 				}
 				if (meleeAttack5 == 1 && meleeOnce == 0){
 					if (UnityEngine.Random.Range(0, 1000) < luck)
@@ -651,7 +651,7 @@ public class playerMain : MonoBehaviour
 					meleeAttacked3(2, attackEffect);
 					if (!ani.IsPlaying("attack"))
 					AnimationPlay("attack");
-					StartCoroutine(yielderer("meleeOnce"));
+					StartCoroutine(clearFlag("meleeOnce"));
 				}
 				if (meleeAttack6 == 1 && meleeOnce == 0){
 					if (UnityEngine.Random.Range(0, 1000) < luck)
@@ -667,7 +667,7 @@ public class playerMain : MonoBehaviour
 					meleeAttacked4(1, attackEffect);
 					if (!ani.IsPlaying("attack"))
 					AnimationPlay("attack");
-					StartCoroutine(yielderer("meleeOnce"));
+					StartCoroutine(clearFlag("meleeOnce"));
 				}
 				if (meleeAttack7 == 1 && meleeOnce == 0){
 					if (UnityEngine.Random.Range(0, 1000) < luck)
@@ -683,7 +683,7 @@ public class playerMain : MonoBehaviour
 					meleeAttacked5(2, attackEffect);
 					if (!ani.IsPlaying("attack"))
 					AnimationPlay("attack");
-					StartCoroutine(yielderer("meleeOnce"));
+					StartCoroutine(clearFlag("meleeOnce"));
 				}
 				if (meleeAttack8 == 1 && meleeOnce == 0){
 					if (UnityEngine.Random.Range(0, 1000) < luck)
@@ -704,7 +704,7 @@ public class playerMain : MonoBehaviour
 					statusHP += attackEffect;
 					if (!ani.IsPlaying("attack"))
 					AnimationPlay("attack");
-					StartCoroutine(yielderer("meleeOnce"));
+					StartCoroutine(clearFlag("meleeOnce"));
 				}
 			}else
 			if (bowAttack == 1){
@@ -740,7 +740,7 @@ public class playerMain : MonoBehaviour
 					Rigidbody arrowClone1 = (Rigidbody) Instantiate(arrowZ2, transformArrow.transform.position, targetArrow2);
 					arrowClone1.GetComponent<arrowMain>().damageAmount = UnityEngine.Random.Range(strength / 4, strength + archeryAbility);
 					arrowClone1.AddForce(arrowClone1.transform.forward * 9000);
-					StartCoroutine(yielderer("bowOnce"));
+					StartCoroutine(clearFlag("bowOnce"));
 					yield break;
 				}
 				if (bowAttack3 == 1){
@@ -763,7 +763,7 @@ public class playerMain : MonoBehaviour
 					Rigidbody arrowClone2 = (Rigidbody) Instantiate(arrowZ3, transformArrow.transform.position, targetArrow2);
 					arrowClone2.GetComponent<arrowMain>().damageAmount = UnityEngine.Random.Range(strength / 4, strength + archeryAbility);
 					arrowClone2.AddForce(arrowClone2.transform.forward * 9000);
-					StartCoroutine(yielderer("bowOnce"));
+					StartCoroutine(clearFlag("bowOnce"));
 					yield break;
 				}
 				if (bowAttack4 == 1){
@@ -793,7 +793,7 @@ public class playerMain : MonoBehaviour
 					Rigidbody arrowClone5 = (Rigidbody) Instantiate(arrowZ, transformArrow.transform.position, targetArrow2);
 					arrowClone5.GetComponent<arrowMain>().damageAmount = UnityEngine.Random.Range(strength / 4, strength * 1.2f + archeryAbility);
 					arrowClone5.AddForce(arrowClone5.transform.forward * 50000);
-					StartCoroutine(yielderer("bowOnce"));
+					StartCoroutine(clearFlag("bowOnce"));
 					yield break;
 				}
 				if (bowAttack6 == 1){
@@ -816,7 +816,7 @@ public class playerMain : MonoBehaviour
 					Rigidbody arrowClone6 = (Rigidbody) Instantiate(arrowZ6, transformArrow.transform.position, targetArrow2);
 					arrowClone6.GetComponent<arrowMain>().damageAmount = UnityEngine.Random.Range(strength / 4, strength * 1.4f + archeryAbility);
 					arrowClone6.AddForce(arrowClone6.transform.forward * 50000);
-					StartCoroutine(yielderer("bowOnce"));
+					StartCoroutine(clearFlag("bowOnce"));
 					yield break;
 				}
 				if (bowAttack7 == 1){
@@ -839,7 +839,7 @@ public class playerMain : MonoBehaviour
 					Rigidbody arrowClone111 = (Rigidbody) Instantiate(arrowZ4, transformArrow.transform.position, targetArrow2);
 					arrowClone111.GetComponent<arrowMain>().damageAmount = UnityEngine.Random.Range(strength / 4, strength * 1.5f + archeryAbility);
 					arrowClone111.AddForce(arrowClone111.transform.forward * 50000);
-					StartCoroutine(yielderer("bowOnce"));
+					StartCoroutine(clearFlag("bowOnce"));
 					yield break;
 				}
 				if (bowAttack8 == 1){
@@ -862,7 +862,7 @@ public class playerMain : MonoBehaviour
 					Rigidbody arrowClone1111 = (Rigidbody) Instantiate(arrowZ5, transformArrow.transform.position, targetArrow2);
 					arrowClone1111.GetComponent<arrowMain>().damageAmount = UnityEngine.Random.Range(strength / 4, strength * 2 + archeryAbility);
 					arrowClone1111.AddForce(arrowClone1111.transform.forward * 50000);
-					StartCoroutine(yielderer("bowOnce"));
+					StartCoroutine(clearFlag("bowOnce"));
 					yield break;
 				}
 				// This is the plain shot when no special bow move is queued. It costs dex like the
@@ -879,7 +879,7 @@ public class playerMain : MonoBehaviour
 				if (!ani.IsPlaying("attack"))
 				AnimationPlay("attack");
 				useArrow();
-				StartCoroutine(yielderer("bowOnce"));
+				StartCoroutine(clearFlag("bowOnce"));
 				}
 			}
 		}
@@ -888,11 +888,11 @@ public class playerMain : MonoBehaviour
 	/// <summary>
 	/// Confuses every npc within the radius of the player. The damage argument is not used.
 	/// </summary>
-	public virtual void meleeAttacked5(float radius, float damag)
+	public virtual void meleeAttacked5(float radius, float damage)
 	{
-		foreach(Collider ua in Physics.OverlapSphere(transform.position,radius)){
-			if (ua.tag == "npc")
-			ua.GetComponent< enemyMain >().confused = 1;
+		foreach(Collider other in Physics.OverlapSphere(transform.position,radius)){
+			if (other.tag == "npc")
+			other.GetComponent< enemyMain >().confused = 1;
 		}
 	}
 
@@ -900,11 +900,11 @@ public class playerMain : MonoBehaviour
 	/// <summary>
 	/// Every npc within the radius is prevented from walking. The damage argument is not used.
 	/// </summary>
-	public virtual void meleeAttacked4(float radius, float damag)
+	public virtual void meleeAttacked4(float radius, float damage)
 	{
-		foreach(Collider ua in Physics.OverlapSphere(transform.position,radius)){
-			if (ua.tag == "npc")
-			ua.GetComponent< enemyMain >().cantWalk = 1;
+		foreach(Collider other in Physics.OverlapSphere(transform.position,radius)){
+			if (other.tag == "npc")
+			other.GetComponent< enemyMain >().cantWalk = 1;
 		}
 	}
 	
@@ -912,14 +912,14 @@ public class playerMain : MonoBehaviour
 	/// Targets only the selected npc within 7 units, using enemyMain.gethit3. The radius argument
 	/// is not used.
 	/// </summary>
-	public virtual void meleeAttacked3(float radius, float damag)
+	public virtual void meleeAttacked3(float radius, float damage)
 	{
 		if(selectedTarget != null){
-			float distancee = Vector3.Distance(selectedTarget.position, transform.position);
-			if (distancee < 7)
+			float distance = Vector3.Distance(selectedTarget.position, transform.position);
+			if (distance < 7)
 			if (died == 0)
 			if (selectedTarget.tag == "npc")
-			StartCoroutine(selectedTarget.GetComponent< enemyMain >().gethit3(damag));
+			StartCoroutine(selectedTarget.GetComponent< enemyMain >().gethit3(damage));
 		}
 	}
 	
@@ -927,14 +927,14 @@ public class playerMain : MonoBehaviour
 	/// The area is centred on the target, not the player. Every npc inside takes the full damage
 	/// and gets a break particle attached.
 	/// </summary>
-	public virtual void meleeAttacked2(float radius, float damag)
+	public virtual void meleeAttacked2(float radius, float damage)
 	{
 		if(selectedTarget != null){
-		foreach(Collider ua in Physics.OverlapSphere(selectedTarget.transform.position, radius)){
-			if (ua.tag == "npc"){
-				ua.GetComponent< enemyMain >().gethit(damag);
+		foreach(Collider other in Physics.OverlapSphere(selectedTarget.transform.position, radius)){
+			if (other.tag == "npc"){
+				other.GetComponent< enemyMain >().gethit(damage);
 				Transform emitterObj = Instantiate(Resources.Load("particles/" + "break", typeof(Transform)), Vector3.zero, Quaternion.Euler(Vector3.zero)) as Transform;
-				emitterObj.transform.parent = ua.transform;
+				emitterObj.transform.parent = other.transform;
 				
 				emitterObj.transform.localPosition = Vector3.zero;
 				}
@@ -947,14 +947,14 @@ public class playerMain : MonoBehaviour
 	/// A single-target hit within 3 units. The radius argument is not used, so callers passing 1 or
 	/// 2 get the same reach.
 	/// </summary>
-	public virtual void meleeAttacked(float radius, float damag)
+	public virtual void meleeAttacked(float radius, float damage)
 	{
 		if(selectedTarget != null){
 			float distance = Vector3.Distance(selectedTarget.position, transform.position);
 			if (distance < 3)
 			if (died == 0)
 			if (selectedTarget.tag == "npc")
-			selectedTarget.GetComponent< enemyMain >().gethit(damag);
+			selectedTarget.GetComponent< enemyMain >().gethit(damage);
 		}
 	}
 	
@@ -962,7 +962,7 @@ public class playerMain : MonoBehaviour
 	/// Handles all incoming damage, including traps and falls. damageAmo is set before the checks,
 	/// so the floating number shows the rolled value even if the hit is resisted or ignored.
 	/// </summary>
-	public virtual IEnumerator gethit(float effectAmount, string attacParti)
+	public virtual IEnumerator gethit(float effectAmount, string attackParticle)
 	{
 		damageAmo = effectAmount;
 		// A hit that arrives while gettingHit is set is ignored completely. This gives about 0.3 s
@@ -990,11 +990,11 @@ public class playerMain : MonoBehaviour
 			// nearest whole number.
 			statusHP -= Mathf.Round(effectAmount);
 			hurt = 1;
-			StartCoroutine(yielderer("endhurt"));
+			StartCoroutine(clearFlag("endhurt"));
 			expCur += UnityEngine.Random.Range(levelDisplayed / 10, levelDisplayed * 2);
-			aParticle(attacParti);
+			aParticle(attackParticle);
 			bloodEff.enabled = true;
-			StartCoroutine(yielderer("endhit"));
+			StartCoroutine(clearFlag("endhit"));
 		}
 		
 	}
@@ -1075,7 +1075,7 @@ public class playerMain : MonoBehaviour
 			skillPoints += 3;
 			// The whole save happens right after a level-up, so the new level survives a crash.
 			saveAll();
-			StartCoroutine(yielderer("doOnce1"));
+			StartCoroutine(clearFlag("doOnce1"));
 		}
 		//jumping
 		if (jump == 1)
@@ -1085,7 +1085,7 @@ public class playerMain : MonoBehaviour
 					onlyOnce1 = 1;
 					StartCoroutine(displayStatusText("Not enough dex!"));
 					meleeAttack = 0;
-					StartCoroutine(yielderer("onlyOnce1"));
+					StartCoroutine(clearFlag("onlyOnce1"));
 					yield break;
 				}
 				onlyOnce1 = 1;
@@ -1103,7 +1103,7 @@ public class playerMain : MonoBehaviour
 				fallTime = Time.time + 1;
 				cantWalk = 0;
 				audioo.PlayOneShot(attackkk);
-				StartCoroutine(yielderer("onlyOnce1"));
+				StartCoroutine(clearFlag("onlyOnce1"));
 			}
 			jump = 0;
 		}else
@@ -1173,8 +1173,8 @@ public class playerMain : MonoBehaviour
 			if (combatt == 1)
 			if (onlyOnce7 == 0){
 				onlyOnce7 = 1;
-				StartCoroutine(yielderer("combat"));
-				StartCoroutine(yielderer("onlyOnce7"));
+				StartCoroutine(clearFlag("combat"));
+				StartCoroutine(clearFlag("onlyOnce7"));
 			}
 			// A healing stone raised to y >= 1 starts healing even without a healing request.
 			if (healing == 1 || healingStone.transform.position.y >= 1)
@@ -1201,7 +1201,7 @@ public class playerMain : MonoBehaviour
 			statusHP += 50;
 			expCur += UnityEngine.Random.Range(levelDisplayed / 10, levelDisplayed / 2);
 			StartCoroutine(displayStatusText("+50 health"));
-			StartCoroutine(yielderer("healing"));
+			StartCoroutine(clearFlag("healing"));
 			yield break;
 		}
 		// Spell healing has a 15 s lockout through healed, separate from the 1 s healer flag.
@@ -1213,7 +1213,7 @@ public class playerMain : MonoBehaviour
 			if (statusMana < 15)
 			{
 				StartCoroutine(displayStatusText("Not enough mana!"));
-				StartCoroutine(yielderer("healing"));
+				StartCoroutine(clearFlag("healing"));
 				yield break;
 			}
 			if (!ani.IsPlaying("casting"))
@@ -1228,7 +1228,7 @@ public class playerMain : MonoBehaviour
 			StartCoroutine(displayStatusText("+" + healthP + " health"));
 			statusMana -= 15;
 			expCur += UnityEngine.Random.Range(levelDisplayed / 10, levelDisplayed * 2);
-			StartCoroutine(yielderer("healing"));
+			StartCoroutine(clearFlag("healing"));
 		}
 	}
 	
@@ -1282,7 +1282,7 @@ public class playerMain : MonoBehaviour
 						float Rdamage = Mathf.Round(Random.Range(RelSpeed * 0.35f, RelSpeed * 2.3f));
 						StartCoroutine(gethit(Rdamage, "attackBlood"));
 						StartCoroutine(displayStatusText("-" + Rdamage + " fall damage"));
-						StartCoroutine(yielderer("onlyOnce1"));
+						StartCoroutine(clearFlag("onlyOnce1"));
 					}
 				}
 				// A terrain contact skips the pickup, trap and teleport checks for this contact
@@ -1300,7 +1300,7 @@ public class playerMain : MonoBehaviour
 					StartCoroutine(displayStatusText("+" + ((goldAmount)contact.otherCollider.GetComponent(typeof(goldAmount))).amountofGold + " Gold"));
 					PlayerPrefs.SetFloat("PlayerGold", gold);
 					Destroy(contact.otherCollider.gameObject);
-					StartCoroutine(yielderer("onlyOnce2"));
+					StartCoroutine(clearFlag("onlyOnce2"));
 				}
 			}else
 			if (died == 0 && contact.otherCollider.tag == "Trap")
@@ -1310,7 +1310,7 @@ public class playerMain : MonoBehaviour
 					int trapDamage = Random.Range(25, 50);
 					StartCoroutine(gethit(trapDamage, "attackBlood"));
 					StartCoroutine(displayStatusText("-" + trapDamage + " trap damage"));
-					StartCoroutine(yielderer("onlyOnce5"));
+					StartCoroutine(clearFlag("onlyOnce5"));
 				}
 			}else if (contact.otherCollider.tag == "Respawn")
 			    transform.position = new Vector3(PlayerPrefs.GetFloat("playerX"),PlayerPrefs.GetFloat("playerY"),PlayerPrefs.GetFloat("playerZ"));
@@ -1319,7 +1319,7 @@ public class playerMain : MonoBehaviour
 				if (onlyOnce6 == 0){
 					onlyOnce6 = 1;
 					StartCoroutine(comeAlive());
-					StartCoroutine(yielderer("onlyOnce6"));
+					StartCoroutine(clearFlag("onlyOnce6"));
 				}
 			}
 			else if (died == 0 && contact.otherCollider.name == "dungeon"){
@@ -1333,7 +1333,7 @@ public class playerMain : MonoBehaviour
 					// moved. onlyOnce6 stays set through the wait, so repeated contacts do not
 					// queue more teleports.
 					transform.position = new Vector3(-864.5f,-80.2f,-346.4f);
-					StartCoroutine(yielderer("onlyOnce6"));
+					StartCoroutine(clearFlag("onlyOnce6"));
 				}
 		}
 	}
@@ -1493,7 +1493,7 @@ public class playerMain : MonoBehaviour
 			if (!ani.IsPlaying("attack"))
 			AnimationPlay("attack");
 			useArrow();
-			StartCoroutine(yielderer("bowOnce"));
+			StartCoroutine(clearFlag("bowOnce"));
 			yield return new WaitForSeconds(0.3f);
 			if (!ani.IsPlaying("attack"))
 			AnimationPlay("attack");
@@ -1560,7 +1560,7 @@ public class playerMain : MonoBehaviour
 			}
 			if (selectedTarget == null)
 			StartCoroutine(displayStatusText("No one selected."));
-			StartCoroutine(yielderer("fireBallOnce"));
+			StartCoroutine(clearFlag("fireBallOnce"));
 			}
 		}
 	}
@@ -1603,7 +1603,7 @@ public class playerMain : MonoBehaviour
 			}
 			if (selectedTarget == null)
 			StartCoroutine(displayStatusText("No one selected."));
-			StartCoroutine(yielderer("lifeDrainOnce"));
+			StartCoroutine(clearFlag("lifeDrainOnce"));
 			}
 		}
 	}
@@ -1635,14 +1635,14 @@ public class playerMain : MonoBehaviour
 			if (doitOnce == 0){
 				doitOnce = 1;
 			audioo.PlayOneShot(healll);
-			StartCoroutine(yielderer("doitOnce"));
+			StartCoroutine(clearFlag("doitOnce"));
 			}
 		}
 		if (name == "lightningParticle"){
 			if (doitOnce == 0){
 				doitOnce = 1;
 			audioo.PlayOneShot(lightningggg);
-			StartCoroutine(yielderer("doitOnce"));
+			StartCoroutine(clearFlag("doitOnce"));
 			}
 		}
 		Transform emitterObj = Instantiate(Resources.Load("particles/" + name, typeof(Transform)), Vector3.zero, Quaternion.Euler(Vector3.zero)) as Transform;
@@ -1691,7 +1691,7 @@ public class playerMain : MonoBehaviour
 	}
 	
 	//update with yield returns
-	public virtual IEnumerator yielderer(string which1)
+	public virtual IEnumerator clearFlag(string which1)
 	{
 		// Each key clears its flag after a fixed delay. The strings must match the callers
 		// exactly, or the flag is never cleared.
