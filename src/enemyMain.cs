@@ -697,7 +697,6 @@ public class enemyMain : MonoBehaviour
 	/// </summary>
 	public virtual void OnGUI()
 	{
-		Vector3 screenPos = new Vector3();
 		if (Event.current.type.Equals(EventType.Repaint))
 		{
 			GUI.skin = guiSkinn;
@@ -705,7 +704,7 @@ public class enemyMain : MonoBehaviour
 			{
 				// WorldToScreenPoint measures y from the bottom, while GUI measures from the top, so
 				// y is flipped and then raised by charSize. The bar and the damage label both use it.
-				screenPos = Camera.main.WorldToScreenPoint(transform.position + (Vector3)offset);
+				Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position + (Vector3)offset);
 				screenPos.y = Screen.height - screenPos.y - charSize;
 				if (close == 1f)
 				{
